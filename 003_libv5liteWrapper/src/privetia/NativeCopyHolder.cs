@@ -1,0 +1,70 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using std;
+namespace privetia
+{
+	public class NativeCopyHolder : IDisposable
+	{
+		private unsafe NativeBuffer* sptr;
+		/// <summary>
+		/// Allocates 8 bytes of native memory and copy-constructs sp into it. If the allocation
+		/// returns null, sptr stays null and both release paths skip it.
+		/// </summary>
+		public unsafe NativeCopyHolder( NativeBuffer* sp )
+		{
+			NativeBuffer* p;
+			NativeBuffer* @return;
+			{
+				p = (NativeBuffer*) NativeMethods.@new(8u);
+				if (p != null)
+					@return = NativeMethods.CopyConstructBuffer(p,sp);
+				else
+					@return = null;
+			}
+			sptr = @return;
+		}
+		/// <summary>
+		/// Destroys the native copy before freeing its memory, then clears sptr so that a second
+		/// Dispose does nothing.
+		/// </summary>
+		private unsafe void DisposeNative()
+		{
+			NativeBuffer* p9 = sptr;
+			if (p9 != null) {
+				NativeMethods.DestroyBuffer( p9 );
+				NativeMethods.delete((void*)p9);
+			}
+			sptr = null;
+		}
+		private unsafe void FinalizeNative()
+		{
+			NativeBuffer* p7 = sptr;
+			if (p7 != null) {
+				NativeMethods.DestroyBuffer( p7 );
+				NativeMethods.delete((void*)p7);
+			}
+			sptr = null;
+			
+		}
+		/// <summary>
+		/// Lets a native fault during teardown be caught as a managed exception instead of being
+		/// skipped. Both branches release the same way.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+				DisposeNative();
+			else
+			{
+				FinalizeNative();
+			}
+		}
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}
