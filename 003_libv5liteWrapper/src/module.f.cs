@@ -362,12 +362,12 @@ internal partial class Module1
     internal static unsafe void NackNoticeAnswerEnquete(libv5liteWrapper.NoticeAnswerEnqueteRequestWrapper* self, picojson.value* data) => bnd((msclr.NoticeAnswerEnqueteHandle*)((byte*)self + 4)).InvokeNack();
 
     /// <summary>
-    /// Unlike the other wrappers, this request type is answered through its lowercase ack and nack
+    /// Like the other wrappers, this request type is answered through its InvokeAck and InvokeNack
     /// members.
     /// </summary>
-    internal static unsafe void AckNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => bng((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).ack();
+    internal static unsafe void AckNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => bng((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).InvokeAck();
 
-    internal static unsafe void NackNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => bng((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).nack();
+    internal static unsafe void NackNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => bng((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).InvokeNack();
 
     internal static unsafe msclr.StartRecordHandle* AllocStartRecordHandle(msclr.StartRecordHandle* self, libv5liteWrapper.StartRecordRequest value)
     {
@@ -745,5 +745,29 @@ internal partial class Module1
         global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
         *(int*)self = p1.ToInt32();
         return self;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe libv5liteWrapper.NoticeAnswerEnqueteRequest bnd(msclr.NoticeAnswerEnqueteHandle* self)
+    {
+        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.NoticeAnswerEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+    }
+
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe libv5liteWrapper.NoticeAnswerCloseRequest bng(msclr.NoticeAnswerCloseHandle* self)
+    {
+        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.NoticeAnswerCloseRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+    }
+
+    /// <summary>
+    /// Reads the CliObjectBuilder whose GCHandle the conference sink keeps at byte offset 8.
+    /// </summary>
+    [global::System.Security.SecuritySafeCritical]
+    internal static unsafe libv5liteWrapper.CliObjectBuilder bvi(msclr.vq* self)
+    {
+        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.CliObjectBuilder)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
     }
 }

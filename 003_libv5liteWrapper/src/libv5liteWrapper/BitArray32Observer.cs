@@ -23,7 +23,7 @@ namespace libv5liteWrapper
 		/// The native buffer is copied into a holder owned by this object before listening starts,
 		/// so the copy is in place by the time a callback can arrive.
 		/// </summary>
-		public unsafe BitArray32Observer( NativeBuffer* unmanaged )
+		public unsafe BitArray32Observer( std.NativeBuffer* unmanaged )
 		{
 			target = new BitArray(32);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using milevex5cli;
+using std;
 
 namespace libv5liteWrapper
 {
@@ -267,6 +268,58 @@ namespace libv5liteWrapper
             v5DesktopCli.sysDesktopRect.height = (uint)v5Desktop->sysDesktopRect.height;
 
             return v5DesktopCli;
+        }
+
+        /// <summary>
+        /// JSON値からマネージオブジェクトを作る。
+        /// A value is 16 bytes: the type at offset 0 and the storage at offset 8. null gives null,
+        /// a boolean a bool and a number a double; a string, an array or an object is held through
+        /// a 4-byte pointer to a std::string, to a std::vector of values, or to a std::map of
+        /// string to value, and becomes a string, a List&lt;object&gt; or a
+        /// Dictionary&lt;string, object&gt;.
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        public unsafe object BuildV5AnyObject(picojson.value* value)
+        {
+            byte* storage = (byte*)value + 8;
+            switch (*(int*)value)
+            {
+                case 1: // boolean
+                    return *storage != 0;
+                case 2: // number
+                    return *(double*)storage;
+                case 3: // string
+                    return Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)*(uint*)storage));
+                case 4: // array
+                    std.ck* array = (std.ck*)*(uint*)storage;
+                    uint count = Module1.GetCount(array);
+                    var list = new System.Collections.Generic.List<object>((int)count);
+                    for (uint i = 0; i < count; i++)
+                        list.Add(BuildV5AnyObject((picojson.value*)(*(uint*)array + i * 16u)));
+                    return list;
+                case 5: // object
+                    var dictionary = new System.Collections.Generic.Dictionary<string, object>();
+                    // The map holds its head node at offset 0; the head's parent (offset 4) is the
+                    // root of the tree.
+                    AddTreeNodes(dictionary, (TreeNode*)*(uint*)((byte*)*(uint*)*(uint*)storage + 4));
+                    return dictionary;
+                default: // null
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Tree node: left, parent and right pointers at 0, 4 and 8, the nil flag at 13, the key
+        /// string at 16 and its value at 40.
+        /// </summary>
+        private unsafe void AddTreeNodes(System.Collections.Generic.Dictionary<string, object> dictionary, TreeNode* node)
+        {
+            if (*((byte*)node + 13) != 0)
+                return;
+            AddTreeNodes(dictionary, (TreeNode*)*(uint*)node);
+            dictionary[Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)((byte*)node + 16)))] = BuildV5AnyObject((picojson.value*)((byte*)node + 40));
+            AddTreeNodes(dictionary, (TreeNode*)*(uint*)((byte*)node + 8));
         }
 
         #region disposeメソッド

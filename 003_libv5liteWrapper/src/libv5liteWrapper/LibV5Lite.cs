@@ -30,6 +30,20 @@ namespace libv5liteWrapper
         /// </summary>
         private FeatureFlags m_cliFeaturePermissions;
 
+        /// <summary>
+        /// Creates the native client and the three sink holders, the converter and the builder;
+        /// Dispose releases each of them once.
+        /// </summary>
+        public LibV5Lite()
+        {
+            client = new V5ClientHandle();
+            m_v5ConferenceEventSink = new ConferenceEventHandle();
+            m_v5ChatEventSink = new ChatEventHandle();
+            m_v5DeviceEventSink = new DeviceEventHandle();
+            m_utf8UnicodeConverter = new Utf8UnicodeConverter();
+            m_cliObjectBuilder = new CliObjectBuilder();
+        }
+
         private void dba()
         {
             // The client is reset before the converter and builder are released.

@@ -6,17 +6,17 @@ namespace privetia
 {
 	public class NativeCopyHolder : IDisposable
 	{
-		private unsafe NativeBuffer* sptr;
+		private unsafe std.NativeBuffer* sptr;
 		/// <summary>
 		/// Allocates 8 bytes of native memory and copy-constructs sp into it. If the allocation
 		/// returns null, sptr stays null and both release paths skip it.
 		/// </summary>
-		public unsafe NativeCopyHolder( NativeBuffer* sp )
+		public unsafe NativeCopyHolder( std.NativeBuffer* sp )
 		{
-			NativeBuffer* p;
-			NativeBuffer* @return;
+			std.NativeBuffer* p;
+			std.NativeBuffer* @return;
 			{
-				p = (NativeBuffer*) NativeMethods.@new(8u);
+				p = (std.NativeBuffer*) NativeMethods.@new(8u);
 				if (p != null)
 					@return = NativeMethods.CopyConstructBuffer(p,sp);
 				else
@@ -30,7 +30,7 @@ namespace privetia
 		/// </summary>
 		private unsafe void DisposeNative()
 		{
-			NativeBuffer* p9 = sptr;
+			std.NativeBuffer* p9 = sptr;
 			if (p9 != null) {
 				NativeMethods.DestroyBuffer( p9 );
 				NativeMethods.delete((void*)p9);
@@ -39,7 +39,7 @@ namespace privetia
 		}
 		private unsafe void FinalizeNative()
 		{
-			NativeBuffer* p7 = sptr;
+			std.NativeBuffer* p7 = sptr;
 			if (p7 != null) {
 				NativeMethods.DestroyBuffer( p7 );
 				NativeMethods.delete((void*)p7);
