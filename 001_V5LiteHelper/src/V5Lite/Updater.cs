@@ -221,7 +221,7 @@ namespace V5Lite
         {
             WebProxyManager webProxyMgr = new WebProxyManager(m_persistenceManager);
 
-            ProxyApplyDefinition.WyUpdate wyUpdateInfo = webProxyMgr.GetWyUpdateInfo();
+            WebProxyManager.WyProxyInfo wyUpdateInfo = webProxyMgr.GetWyUpdateInfo();
 
             return wyUpdateInfo.GetProxyCommandArgument();
         }

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Forms;
 using System.Windows.Media;
-using fds = V5Lite.Properties.Resources;
+using fds = V5LiteHelper.Properties.Resources;
 
 namespace V5LiteHelper
 {

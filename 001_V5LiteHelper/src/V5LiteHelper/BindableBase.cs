@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using V5LiteCommon;
 
 namespace V5LiteHelper
 {

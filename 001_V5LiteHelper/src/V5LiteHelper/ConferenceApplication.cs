@@ -347,7 +347,7 @@ namespace V5LiteHelper
 			// address stored by Start, and every other type is ignored.
 			switch ( messageBody.Type )
 			{
-				case MessageTypes.CONFERENCE_CONNECTION_INFO_REQUEST: // 会議に接続するための情報要求
+				case MessageTypes.ConferenceConnectionInfoRequest: // 会議に接続するための情報要求
 					SendMessage( MessageBody.ConferenceConnectionInfoResponce( Token, PortalURI ) ); // tokenとURIの送信
 					break;
 				default:

@@ -368,6 +368,15 @@ namespace V5LiteHelper.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Version.
+        /// </summary>
+        public static string LABEL_VERSION {
+            get {
+                return ResourceManager.GetString("LABEL_VERSION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to View Connection Status.
         /// </summary>
         public static string LABEL_VIEW_CONNCECTION_STATUS {
