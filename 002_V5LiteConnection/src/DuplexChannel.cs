@@ -245,15 +245,34 @@ namespace V5LiteConnection
         }
 
         /// <summary>
-        /// EndSend is never called here, so a send that fails or times out after it has started
-        /// still raises OnMessageSent. The body comes back through AsyncState, which BeginSend
-        /// sets.
+        /// EndSend rethrows a send that fails or times out after it has started, so it is mapped to
+        /// the same events as in BeginSend. Nothing is done once Release has cleared the channel.
+        /// The body comes back through AsyncState, which BeginSend sets.
         /// </summary>
         private void SendCallback(IAsyncResult ar)
         {
-            if (OnMessageSent != null)
+            MessageBody messageBody = ar.AsyncState as MessageBody;
+            if (m_channel != null)
             {
-                OnMessageSent(ar.AsyncState as MessageBody);
+                try
+                {
+                    m_channel.EndSend(ar);
+                    if (OnMessageSent != null)
+                    {
+                        OnMessageSent(messageBody);
+                    }
+                }
+                catch (TimeoutException)
+                {
+                    if (OnSendMessageTimeout != null)
+                    {
+                        OnSendMessageTimeout(messageBody);
+                    }
+                }
+                catch (CommunicationException ex)
+                {
+                    RaiseSendErrorEvent(ex, messageBody);
+                }
             }
         }
 

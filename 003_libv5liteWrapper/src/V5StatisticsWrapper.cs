@@ -226,9 +226,9 @@ public class V5StatisticsParticipantDataCli
 	
 	internal unsafe V5StatisticsParticipantDataCli( V5StatisticsParticipantData_tag* src )
 	{
-		// uri and name are both read from offset 0, so both fields receive the same text.
+		// uri is a 257-byte slot at offset 0, and name a 128-byte slot at offset 257.
 		uri	= Utf8UnicodeConverter.ToUnicode(((sbyte*)(src + 0)));
-		name	= Utf8UnicodeConverter.ToUnicode(((sbyte*)(src + 0)));
+		name	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 257)));
 		// The 16-byte rect at 388 is converted through V5VRectCli, and the counters follow it from
 		// offset 404.
 		videoResolution	= new V5VRectCli(((V5VRect_tag*)((byte*)src + 388)));

@@ -313,13 +313,19 @@ internal partial class Module1
 
     /// <summary>
     /// Each wrapper keeps its managed-request GCHandle at byte offset 4, so every Ack and Nack
-    /// below reads that slot; the data argument is ignored.
+    /// below reads that slot; the data argument is ignored, and a record Nack passes its reason on.
     /// </summary>
     internal static unsafe void AckStartRecord(libv5liteWrapper.StartRecordRequestWrapper* self, picojson.value* data) => GetStartRecordRequest((msclr.StartRecordHandle*)((byte*)self + 4)).Acknowledge();
 
+    internal static unsafe void NackStartRecord(libv5liteWrapper.StartRecordRequestWrapper* self, milevex5cli.V5ErrorReason_tag reason) => GetStartRecordRequest((msclr.StartRecordHandle*)((byte*)self + 4)).Reject(reason);
+
     internal static unsafe void AckStopRecord(libv5liteWrapper.StopRecordRequestWrapper* self, picojson.value* data) => GetStopRecordRequest((msclr.StopRecordHandle*)((byte*)self + 4)).Acknowledge();
 
+    internal static unsafe void NackStopRecord(libv5liteWrapper.StopRecordRequestWrapper* self, milevex5cli.V5ErrorReason_tag reason) => GetStopRecordRequest((msclr.StopRecordHandle*)((byte*)self + 4)).Reject(reason);
+
     internal static unsafe void AckCancelRecord(libv5liteWrapper.CancelRecordRequestWrapper* self, picojson.value* data) => GetCancelRecordRequest((msclr.CancelRecordHandle*)((byte*)self + 4)).Acknowledge();
+
+    internal static unsafe void NackCancelRecord(libv5liteWrapper.CancelRecordRequestWrapper* self, milevex5cli.V5ErrorReason_tag reason) => GetCancelRecordRequest((msclr.CancelRecordHandle*)((byte*)self + 4)).Reject(reason);
 
     /// <summary>
     /// Ack and Nack both resolve the same handle; whichever is called, the handle stays allocated,

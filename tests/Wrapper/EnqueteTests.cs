@@ -76,7 +76,7 @@ namespace V5Lite.Tests.Wrapper
         }
 
         [Fact]
-        public void GetOptionReadsFlagBytesEnumsAndThreeStrings()
+        public void GetOptionReadsFlagBytesEnumsLimitPageAndThreeStrings()
         {
             byte* o = LowMemory.Alloc(96);
             byte[] flags = { 1, 0, 2, 0, 1, 0, 255 };
@@ -84,6 +84,8 @@ namespace V5Lite.Tests.Wrapper
                 o[k] = flags[k];
             *(int*)(o + 8) = 1;
             *(int*)(o + 12) = 2;
+            *(int*)(o + 16) = 50;
+            *(int*)(o + 20) = 3;
             LowMemory.PutStdString(o + 24, LongTitle);
             LowMemory.PutStdString(o + 48, "created_at");
             LowMemory.PutStdString(o + 72, "combine_desc");
@@ -93,6 +95,7 @@ namespace V5Lite.Tests.Wrapper
                 new[] { opt.flg_ownership, opt.flg_questionType, opt.flg_limit, opt.flg_page, opt.flg_title, opt.flg_sort_key, opt.flg_sort_type });
             Assert.Equal(1, (int)opt.ownership);
             Assert.Equal(2, (int)opt.questionType);
+            Assert.Equal(new[] { 50u, 3u }, new[] { opt.limit, opt.page });
             Assert.Equal(new[] { LongTitle, "created_at", "combine_desc" }, new[] { opt.title, opt.sort_key, opt.sort_type });
         }
 

@@ -20,15 +20,19 @@ namespace V5Lite.Tests.Wrapper
             var log = new List<string>();
             byte* w;
 
-            var start = new StartRecordRequest(); start.OnAck += () => log.Add("start");
+            // A record request's Nack passes the native reason on to OnNack.
+            var start = new StartRecordRequest(); start.OnAck += () => log.Add("start+"); start.OnNack += r => log.Add("start-" + (int)r);
             Module1.AllocStartRecordHandle((msclr.StartRecordHandle*)((w = Wrapper()) + 4), start);
             Module1.AckStartRecord((StartRecordRequestWrapper*)w, null);
-            var stop = new StopRecordRequest(); stop.OnAck += () => log.Add("stop");
+            Module1.NackStartRecord((StartRecordRequestWrapper*)w, milevex5cli.V5ErrorReason_tag.V5_CONFERENCE_RESULT_REQUEST_START_RECORD_NACK_NOW_RECORDING);
+            var stop = new StopRecordRequest(); stop.OnAck += () => log.Add("stop+"); stop.OnNack += r => log.Add("stop-" + (int)r);
             Module1.AllocStopRecordHandle((msclr.StopRecordHandle*)((w = Wrapper()) + 4), stop);
             Module1.AckStopRecord((StopRecordRequestWrapper*)w, null);
-            var cancel = new CancelRecordRequest(); cancel.OnAck += () => log.Add("cancel");
+            Module1.NackStopRecord((StopRecordRequestWrapper*)w, milevex5cli.V5ErrorReason_tag.V5_CONFERENCE_RESULT_STOP_RECORD_NACK_GENERIC_ERROR);
+            var cancel = new CancelRecordRequest(); cancel.OnAck += () => log.Add("cancel+"); cancel.OnNack += r => log.Add("cancel-" + (int)r);
             Module1.AllocCancelRecordHandle((msclr.CancelRecordHandle*)((w = Wrapper()) + 4), cancel);
             Module1.AckCancelRecord((CancelRecordRequestWrapper*)w, null);
+            Module1.NackCancelRecord((CancelRecordRequestWrapper*)w, milevex5cli.V5ErrorReason_tag.V5_CONFERENCE_RESULT_CANCEL_RECORD_NACK_NO_RECORDING_PARMISSION);
 
             // Ack and then Nack on one wrapper: the handle stays allocated after either.
             var req = new RequestRemotePointingObject(); req.OnAck += () => log.Add("req+"); req.OnNack += () => log.Add("req-");
@@ -73,7 +77,7 @@ namespace V5Lite.Tests.Wrapper
             Module1.AckNoticeAnswerClose((NoticeAnswerCloseRequestWrapper*)w, null);
             Module1.NackNoticeAnswerClose((NoticeAnswerCloseRequestWrapper*)w, null);
 
-            Assert.Equal(new[] { "start", "stop", "cancel", "req+", "req-", "point+", "point-", "release+", "release-",
+            Assert.Equal(new[] { "start+", "start-409", "stop+", "stop-603", "cancel+", "cancel-405", "req+", "req-", "point+", "point-", "release+", "release-",
                 "begin+", "begin-", "answer+", "answer-", "pause+", "pause-", "resume+", "resume-", "finish+", "finish-",
                 "notice+", "notice-", "close+", "close-" }, log);
         }

@@ -52,6 +52,7 @@ namespace V5Lite.Tests.Wrapper
             *(int*)(b + ParticipantStats + 4) = 2;
             byte* d = b + ParticipantStats + 8 + 432;
             Put(d, "uri:taro");
+            Put(d + 257, "Taro");
             *(int*)(d + 388) = -5;
             *(int*)(d + 400) = 720;
             *(int*)(d + 404) = 512;
@@ -81,7 +82,7 @@ namespace V5Lite.Tests.Wrapper
 
             var e = s.participantStatisticsList.statistics;
             Assert.Equal(2, e.Length);
-            Assert.Equal("uri:taro", e[1].uri);
+            Assert.Equal(new[] { "uri:taro", "Taro" }, new[] { e[1].uri, e[1].name });
             Assert.Equal(-5, e[1].videoResolution.xPos);
             Assert.Equal(720u, e[1].videoResolution.height);
             Assert.Equal(512u, e[1].videoKBitsPerSecRecv);

@@ -108,10 +108,12 @@ namespace Quabero
             this.flg_title = *(byte*)((IntPtr)option + 4) != 0;
             this.flg_sort_key = *(byte*)((IntPtr)option + 5) != 0;
             this.flg_sort_type = *(byte*)((IntPtr)option + 6) != 0;
-            // Bytes 7 to 23 are not read; ownership sits at offset 8 and the question type at
-            // offset 12, both as 32-bit integers.
+            // Byte 7 is padding; ownership sits at offset 8, the question type at offset 12, limit
+            // at offset 16 and page at offset 20, all as 32-bit integers.
             this.ownership = (V5EnqueteOwnershipType_tag)(*(int*)((IntPtr)option + 8));
             this.questionType = (V5EnqueteQuestionType_tag)(*(int*)((IntPtr)option + 12));
+            this.limit = (uint)(*(int*)((IntPtr)option + 16));
+            this.page = (uint)(*(int*)((IntPtr)option + 20));
 
             // The title block starts at offset 24 and follows the 24-byte string rule: capacity of
             // at least 16 at its offset 20 means heap text, otherwise inline bytes.
