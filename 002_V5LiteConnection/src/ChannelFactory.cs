@@ -217,7 +217,7 @@ namespace V5LiteConnection
                 m_factory.Abort();
                 RaiseOnCloseTimeoutEvent();
             }
-            catch (Exception ex) { m_factory.Abort(); throw ex; }
+            catch (Exception ex) { m_factory.Abort(); RaiseOnErrorEvent(ex); }
         }
 
         private void RaiseOnErrorEvent(Exception ex)

@@ -220,8 +220,8 @@ namespace V5LiteConnection
             catch (Exception ex)
             {
                 m_channelListener.Abort();
-                // Rethrown on the I/O callback thread, where no caller can catch it.
-                throw ex;
+                // No caller can catch an exception on the I/O callback thread, so it is raised as OnError.
+                RaiseOnErrorEvent(ex);
             }
         }
 

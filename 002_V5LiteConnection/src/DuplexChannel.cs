@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using V5LiteConnection.Messages;
@@ -239,24 +240,26 @@ namespace V5LiteConnection
             catch (Exception ex)
             {
                 m_channel.Abort();
-                // This exception is rethrown on the callback thread, where no caller can catch it.
-                throw ex;
+                // No caller can catch an exception on the callback thread, so it is raised as OnError.
+                RaiseOnErrorEvent(ex);
             }
         }
 
         /// <summary>
         /// EndSend rethrows a send that fails or times out after it has started, so it is mapped to
-        /// the same events as in BeginSend. Nothing is done once Release has cleared the channel.
+        /// the same events as in BeginSend. Nothing is done once Release has cleared the channel;
+        /// the channel is read once, so a Release during the callback does not clear it here.
         /// The body comes back through AsyncState, which BeginSend sets.
         /// </summary>
         private void SendCallback(IAsyncResult ar)
         {
             MessageBody messageBody = ar.AsyncState as MessageBody;
-            if (m_channel != null)
+            IDuplexSessionChannel channel = m_channel;
+            if (channel != null)
             {
                 try
                 {
-                    m_channel.EndSend(ar);
+                    channel.EndSend(ar);
                     if (OnMessageSent != null)
                     {
                         OnMessageSent(messageBody);
@@ -279,17 +282,19 @@ namespace V5LiteConnection
         /// <summary>
         /// Runs on a WCF I/O thread. It does nothing once Release has cleared the channel or the
         /// channel has left Opened, so receiving stops after a close and no error event is raised
-        /// for it.
+        /// for it. The channel is read once, so a Release on another thread during the callback
+        /// does not clear it here.
         /// </summary>
         private void ReceiveCallback(IAsyncResult ar)
         {
-            if (m_channel != null && m_channel.State == CommunicationState.Opened)
+            IDuplexSessionChannel channel = m_channel;
+            if (channel != null && channel.State == CommunicationState.Opened)
             {
                 try
                 {
                     // A null message from EndReceive is turned into a CommunicationException, so
                     // it is reported through OnReceiveError like a transport failure.
-                    Message reply = m_channel.EndReceive(ar);
+                    Message reply = channel.EndReceive(ar);
                     if (reply == null)
                     {
                         throw new CommunicationException("Message is null.");
@@ -301,10 +306,15 @@ namespace V5LiteConnection
                         OnMessageReceived(body);
                     }
                     //继续下一个消息的接收.
-                    m_channel.BeginReceive(ReceiveCallback, null);
+                    channel.BeginReceive(ReceiveCallback, null);
                 }
                 catch (CommunicationException ex)
                 {
+                    RaiseReceiveErrorEvent(ex);
+                }
+                catch (SerializationException ex)
+                {
+                    // A body that is not a MessageBody is a receive error too; receiving stops.
                     RaiseReceiveErrorEvent(ex);
                 }
             }

@@ -265,7 +265,12 @@ namespace V5LiteConnection
 
             // オープン状態でなければ終了
             if (CommunicationState.Opening != m_state)
+            {
+                // A channel accepted after BeginClose is not used, so it is aborted.
+                if (null != channel)
+                    channel.Abort();
                 return;
+            }
 
             // チャネルと通信を開始
             m_channel = new DuplexChannel(channel);

@@ -122,6 +122,7 @@ namespace V5Lite
             {
 
             }
+            updateProcess.Dispose();
 
             return exsits;
         }

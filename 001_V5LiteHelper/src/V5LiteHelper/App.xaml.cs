@@ -492,7 +492,8 @@ namespace V5LiteHelper
                         MiniDump.Option.WithThreadInfo);
             }
 
-            Shutdown();
+            // This may run on any thread, so Shutdown is run on the dispatcher thread.
+            Dispatcher.Invoke(new Action(() => Shutdown()));
 
             Logging.Instance.Log(Logging.Level.DEBUG, "[Out] CurrentDomain_UnhandledException()");
         }

@@ -374,7 +374,7 @@ namespace V5LiteHelper
 			Logging.Instance.Log( Logging.Level.WARNING, "OnSendMessageTimeout:{0}", messageBody );
 
 			string message = string.Format( "Send Message Timeout Message={0}", messageBody );
-			throw new Exception( message );
+			RaiseConnectionError( new Exception( message ) );
 		}
 
 		/// <summary>

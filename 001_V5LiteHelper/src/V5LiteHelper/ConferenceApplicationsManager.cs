@@ -22,8 +22,11 @@ namespace V5LiteHelper
 			get
 			{
 				// True while any tracked meeting's process has not exited.
-				int index = m_conferenceApplications.FindIndex( conferenceApp => conferenceApp.IsAlive );
-				return !(index == -1);
+				lock( lockObject )
+				{
+					int index = m_conferenceApplications.FindIndex( conferenceApp => conferenceApp.IsAlive );
+					return !(index == -1);
+				}
 			}
 		}
 
@@ -40,19 +43,19 @@ namespace V5LiteHelper
 				throw new ArgumentException();
 			}
 
-			// After Exit begins, new meetings are silently ignored, so the list can only shrink
-			// toward empty.
-			if ( IsWorkingToExit )
-			{
-				return;
-			}
-
 			ConferenceApplication confApp;
 
 			// Adding and starting under the lock keeps Exit and the broadcasts from iterating
 			// while the list changes.
 			lock( lockObject )
 			{
+				// After Exit begins, new meetings are silently ignored, so the list can only shrink
+				// toward empty.
+				if ( IsWorkingToExit )
+				{
+					return;
+				}
+
 				confApp = new ConferenceApplication();
 				m_conferenceApplications.Add( confApp );
 
@@ -122,7 +125,8 @@ namespace V5LiteHelper
 
 			RemoveConferenceStartDelegates( confApp );
 
-			// Exit and error handling are wired only after the connection opens.
+			// Exit and error handling are wired only after the connection opens; a failed start
+			// wires Exit alone.
 			confApp.Exited += OnConferenceApplicationExited;
 			confApp.ConnectionError += OnCoferenceApplicationConnectionError;
 		}
@@ -150,8 +154,18 @@ namespace V5LiteHelper
 
 			RemoveConferenceStartDelegates( confApp );
 
-			// 会議アプリケーションを強制終了する
-			confApp.Kill();
+			// As for a started meeting, the process exit releases the instance; a process that has
+			// already exited is released at once.
+			confApp.Exited += OnConferenceApplicationExited;
+			if ( confApp.IsAlive )
+			{
+				// 会議アプリケーションを強制終了する
+				confApp.Kill();
+			}
+			else
+			{
+				ReleaseConferenceApplication( confApp );
+			}
 		}
 
 		/// <summary>
@@ -169,7 +183,8 @@ namespace V5LiteHelper
 		/// <param name="confApp">解放する会議アプリケーションのインスタンス</param>
 		private void ReleaseConferenceApplication( ConferenceApplication confApp )
 		{
-			// Runs on the process-exit thread, outside the lock.
+			// Runs on the process-exit thread, or on the connection's after a failed start, outside
+			// the lock.
 			confApp.Release();
 
 			lock( lockObject )

@@ -94,6 +94,7 @@ namespace V5LiteHelper
                         }
                     }
                 }
+                reader.Close();
             }
             if (this.logSettings.ContainsKey("LOG_FILE_DIR"))
             {
