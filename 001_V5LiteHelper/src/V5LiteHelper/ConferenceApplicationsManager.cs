@@ -183,8 +183,8 @@ namespace V5LiteHelper
 		/// <param name="confApp">解放する会議アプリケーションのインスタンス</param>
 		private void ReleaseConferenceApplication( ConferenceApplication confApp )
 		{
-			// Runs on the process-exit thread, or on the connection's after a failed start, outside
-			// the lock.
+			// Runs on the process-exit thread, or on the connection's thread after a failed start,
+			// outside the lock.
 			confApp.Release();
 
 			lock( lockObject )
