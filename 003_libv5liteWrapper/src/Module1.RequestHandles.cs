@@ -1,30 +1,30 @@
 internal partial class Module1
 {
-    internal static unsafe void DisposeFe(std.RootHolder* self) => cht((std.NodeHolder*)self);
+    internal static unsafe void DisposeFe(std.RootHolder* self) => DestroyNodeHolder((std.NodeHolder*)self);
 
-    internal static unsafe void DisposeFg(std.NodeContainer* self) => cht((std.NodeHolder*)self);
+    internal static unsafe void DisposeFg(std.NodeContainer* self) => DestroyNodeHolder((std.NodeHolder*)self);
 
     internal static unsafe void DisposeExceptionHm(boost.exception_detail.hm* self)
     {
         csi(self);
         // The clone_base part sits 40 bytes into the object, so it is torn down through an
         // adjusted pointer after the first step; the offset must match the native layout.
-        cra((boost.exception_detail.clone_base*)((byte*)self + 40));
+        DestroyCloneBase((boost.exception_detail.clone_base*)((byte*)self + 40));
     }
 
     internal static unsafe void DisposeExceptionHo(boost.exception_detail.ho* self)
     {
         csk(self);
-        cra((boost.exception_detail.clone_base*)((byte*)self + 40));
+        DestroyCloneBase((boost.exception_detail.clone_base*)((byte*)self + 40));
     }
 
     internal static unsafe void DisposeExceptionHq(boost.exception_detail.hq* self)
     {
         csm(self);
-        cra((boost.exception_detail.clone_base*)((byte*)self + 40));
+        DestroyCloneBase((boost.exception_detail.clone_base*)((byte*)self + 40));
     }
 
-    internal static unsafe void ReleaseCountedIm(boost.detail.im* self) => crl((boost.detail.sp_counted_base*)self);
+    internal static unsafe void ReleaseCountedIm(boost.detail.im* self) => ReleaseCountedBase((boost.detail.sp_counted_base*)self);
 
     internal static unsafe libv5liteWrapper.Interop.NativeValue* AssignWeakHandle(libv5liteWrapper.Interop.NativeValue* self, msclr.NativeCopyTarget* __weak)
     {
@@ -92,7 +92,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteStdMg(std.NativeBuffer* self, uint flags)
     {
-        ctf(self);
+        DestroyBuffer(self);
         // Bit 0 of flags asks for the storage to be released as well; with it clear, only the
         // contents are torn down, which is the case for objects embedded in another object or on
         // the stack.
@@ -103,7 +103,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteStdMi(std.NativeSessionPointer* self, uint flags)
     {
-        cti(self);
+        DestroySessionPointer(self);
         if ((flags & 1u) != 0u)
             delete(self);
         return self;
@@ -112,7 +112,7 @@ internal partial class Module1
     /// <summary>
     /// The shared count sits at byte offset 4, after a 4-byte pointer, in a 32-bit layout.
     /// </summary>
-    internal static unsafe void ReleaseSharedMv(boost.mv* self) => csq((boost.detail.shared_count*)((byte*)self + 4));
+    internal static unsafe void ReleaseSharedMv(boost.mv* self) => DestroySharedCount((boost.detail.shared_count*)((byte*)self + 4));
 
     internal static unsafe void DisposeStdMw(std.mw* self) => ctj((boost.na*)((byte*)self + 4));
 
@@ -125,9 +125,9 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void ReleaseSharedNe(boost.ne* self) => csq((boost.detail.shared_count*)((byte*)self + 4));
+    internal static unsafe void ReleaseSharedNe(boost.ne* self) => DestroySharedCount((boost.detail.shared_count*)((byte*)self + 4));
 
-    internal static unsafe void ReleaseSharedNo(boost.no* self) => csq((boost.detail.shared_count*)((byte*)self + 4));
+    internal static unsafe void ReleaseSharedNo(boost.no* self) => DestroySharedCount((boost.detail.shared_count*)((byte*)self + 4));
 
     internal static unsafe void DisposeStdNw(std.nw* self) => cto((std.nc*)self);
 
@@ -143,7 +143,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void ReleaseSharedMy(boost.my* self) => csq((boost.detail.shared_count*)((byte*)self + 4));
+    internal static unsafe void ReleaseSharedMy(boost.my* self) => DestroySharedCount((boost.detail.shared_count*)((byte*)self + 4));
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe std.mw* CopyStdMw(std.mw* self, std.mw* other)
@@ -170,17 +170,17 @@ internal partial class Module1
 
     internal static unsafe void* DeleteSharedMv(boost.mv* self, uint flags)
     {
-        csq((boost.detail.shared_count*)((byte*)self + 4));
+        DestroySharedCount((boost.detail.shared_count*)((byte*)self + 4));
         if ((flags & 1u) != 0u)
             delete(self);
         return self;
     }
 
-    internal static unsafe void ReleaseCountedOs(boost.detail.os* self) => crl((boost.detail.sp_counted_base*)self);
+    internal static unsafe void ReleaseCountedOs(boost.detail.os* self) => ReleaseCountedBase((boost.detail.sp_counted_base*)self);
 
-    internal static unsafe void ReleaseCountedOt(boost.detail.ot* self) => crl((boost.detail.sp_counted_base*)self);
+    internal static unsafe void ReleaseCountedOt(boost.detail.ot* self) => ReleaseCountedBase((boost.detail.sp_counted_base*)self);
 
-    internal static unsafe void ReleaseCountedOu(boost.detail.ou* self) => crl((boost.detail.sp_counted_base*)self);
+    internal static unsafe void ReleaseCountedOu(boost.detail.ou* self) => ReleaseCountedBase((boost.detail.sp_counted_base*)self);
 
     internal static unsafe void* DeleteBoostEx(boost.ex* self, uint flags)
     {
@@ -208,7 +208,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteForeignVoidShared(boost.signals2.detail.foreign_void_shared_ptr* self, uint flags)
     {
-        csr(self);
+        DestroyForeignVoidSharedPtr(self);
         if ((flags & 1u) != 0u)
             delete(self);
         return self;
@@ -256,7 +256,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteForeignVoidWeak(boost.signals2.detail.foreign_void_weak_ptr* self, uint flags)
     {
-        css(self);
+        DestroyForeignVoidWeakPtr(self);
         if ((flags & 1u) != 0u)
             delete(self);
         return self;
@@ -363,17 +363,17 @@ internal partial class Module1
 
     internal static unsafe void NackFinishEnquete(libv5liteWrapper.FinishEnqueteRequestWrapper* self, picojson.value* data) => GetFinishEnqueteRequest((msclr.FinishEnqueteHandle*)((byte*)self + 4)).InvokeNack();
 
-    internal static unsafe void AckNoticeAnswerEnquete(libv5liteWrapper.NoticeAnswerEnqueteRequestWrapper* self, picojson.value* data) => bnd((msclr.NoticeAnswerEnqueteHandle*)((byte*)self + 4)).InvokeAck();
+    internal static unsafe void AckNoticeAnswerEnquete(libv5liteWrapper.NoticeAnswerEnqueteRequestWrapper* self, picojson.value* data) => GetNoticeAnswerEnqueteRequest((msclr.NoticeAnswerEnqueteHandle*)((byte*)self + 4)).InvokeAck();
 
-    internal static unsafe void NackNoticeAnswerEnquete(libv5liteWrapper.NoticeAnswerEnqueteRequestWrapper* self, picojson.value* data) => bnd((msclr.NoticeAnswerEnqueteHandle*)((byte*)self + 4)).InvokeNack();
+    internal static unsafe void NackNoticeAnswerEnquete(libv5liteWrapper.NoticeAnswerEnqueteRequestWrapper* self, picojson.value* data) => GetNoticeAnswerEnqueteRequest((msclr.NoticeAnswerEnqueteHandle*)((byte*)self + 4)).InvokeNack();
 
     /// <summary>
     /// Like the other wrappers, this request type is answered through its InvokeAck and InvokeNack
     /// members.
     /// </summary>
-    internal static unsafe void AckNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => bng((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).InvokeAck();
+    internal static unsafe void AckNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => GetNoticeAnswerCloseRequest((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).InvokeAck();
 
-    internal static unsafe void NackNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => bng((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).InvokeNack();
+    internal static unsafe void NackNoticeAnswerClose(libv5liteWrapper.NoticeAnswerCloseRequestWrapper* self, picojson.value* data) => GetNoticeAnswerCloseRequest((msclr.NoticeAnswerCloseHandle*)((byte*)self + 4)).InvokeNack();
 
     internal static unsafe msclr.StartRecordHandle* AllocStartRecordHandle(msclr.StartRecordHandle* self, libv5liteWrapper.StartRecordRequest value)
     {
@@ -754,14 +754,14 @@ internal partial class Module1
     }
 
     [global::System.Security.SecuritySafeCritical]
-    internal static unsafe libv5liteWrapper.NoticeAnswerEnqueteRequest bnd(msclr.NoticeAnswerEnqueteHandle* self)
+    internal static unsafe libv5liteWrapper.NoticeAnswerEnqueteRequest GetNoticeAnswerEnqueteRequest(msclr.NoticeAnswerEnqueteHandle* self)
     {
         global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
         return (libv5liteWrapper.NoticeAnswerEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
     }
 
     [global::System.Security.SecuritySafeCritical]
-    internal static unsafe libv5liteWrapper.NoticeAnswerCloseRequest bng(msclr.NoticeAnswerCloseHandle* self)
+    internal static unsafe libv5liteWrapper.NoticeAnswerCloseRequest GetNoticeAnswerCloseRequest(msclr.NoticeAnswerCloseHandle* self)
     {
         global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
         return (libv5liteWrapper.NoticeAnswerCloseRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
@@ -771,7 +771,7 @@ internal partial class Module1
     /// Reads the CliObjectBuilder whose GCHandle the conference sink keeps at byte offset 8.
     /// </summary>
     [global::System.Security.SecuritySafeCritical]
-    internal static unsafe libv5liteWrapper.CliObjectBuilder bvi(msclr.vq* self)
+    internal static unsafe libv5liteWrapper.CliObjectBuilder GetObjectBuilder(msclr.vq* self)
     {
         global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
         return (libv5liteWrapper.CliObjectBuilder)((global::System.Runtime.InteropServices.GCHandle)p1).Target;

@@ -12,10 +12,10 @@ internal partial class Module1
     {
         *(int*)((byte*)i + 16) = 0;
         *(int*)((byte*)i + 20) = 0;
-        brb(i, false, 0);
+        TidyString(i, false, 0);
         // 4294967295 is uint.MaxValue and is passed as the length, meaning copy to the end of the
         // source.
-        bra(i, _Right, 0, 4294967295);
+        AssignString(i, _Right, 0, 4294967295);
         return i;
     }
 
@@ -23,7 +23,7 @@ internal partial class Module1
     {
         *(int*)((byte*)i + 16) = 0;
         *(int*)((byte*)i + 20) = 0;
-        brb(i, false, 0);
+        TidyString(i, false, 0);
         return i;
     }
 
@@ -41,7 +41,7 @@ internal partial class Module1
             // Display name and mail address arrive as UTF-8 and go through the converter, while
             // version, token, URL, URI and status strings use new string(sbyte*), which decodes
             // with the system code page; do not swap the two without checking the native encoding.
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnSessionLinked(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(displayName), bvi((msclr.vq*)((byte*)i + 8)).BuildV5AnyObject(logoUrl) as Dictionary<string, object>);
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnSessionLinked(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(displayName), GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5AnyObject(logoUrl) as Dictionary<string, object>);
         }
         return;
     }
@@ -51,7 +51,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnBeginSessionFailed(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnBeginSessionFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -72,7 +72,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantJoined(bvi((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantJoined(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
@@ -82,7 +82,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantLeaved(bvi((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantLeaved(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
@@ -104,7 +104,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnJoinConferenceFailed(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnJoinConferenceFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -119,7 +119,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnJoinedConference(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnJoinedConference(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
         }
         return;
     }
@@ -129,7 +129,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnLeavedConference(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnLeavedConference(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -139,7 +139,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoteSourceAdded(bvi((msclr.vq*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoteSourceAdded(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
         }
         return;
     }
@@ -149,7 +149,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoteSourceRemove(bvi((msclr.vq*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoteSourceRemove(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
         }
         return;
     }
@@ -161,7 +161,7 @@ internal partial class Module1
         {
             // The element count is passed on unchanged alongside the built array, so listeners see
             // the native length even if the builder returns a different number of entries.
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantListUpdated(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ParticipantArray(participants, length), length);
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantListUpdated(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ParticipantArray(participants, length), length);
         }
         return;
     }
@@ -171,7 +171,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceStatusUpdated(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceStatus(conferenceStatus));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceStatusUpdated(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceStatus(conferenceStatus));
         }
         return;
     }
@@ -225,7 +225,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnReconnectConference(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnReconnectConference(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
         }
         return;
     }
@@ -235,7 +235,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnAsyncError(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnAsyncError(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -246,7 +246,7 @@ internal partial class Module1
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
             string statusText = new string(status);
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnInviteMailIsSent(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo), statusText, libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(mailAddress));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnInviteMailIsSent(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo), statusText, libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(mailAddress));
         }
         return;
     }
@@ -269,7 +269,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRcvRejectParticipant(bvi((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnRcvRejectParticipant(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
@@ -319,7 +319,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceStatisticsNotice(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceStatisticsAllInfo(confStatInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceStatisticsNotice(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceStatisticsAllInfo(confStatInfo));
         }
         return;
     }
@@ -339,7 +339,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnLibFatalError(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnLibFatalError(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -371,7 +371,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteListIsFailed(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteListIsFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -401,7 +401,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteDetailIsFailed(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteDetailIsFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -431,7 +431,7 @@ internal partial class Module1
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
         if (ReadSinkHandle((msclr.wb*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnCreateEnqueteIsFailed(bvi((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.wb*)rhs).OnCreateEnqueteIsFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -646,14 +646,14 @@ internal partial class Module1
         // harmless.
         if (*(int*)i != 0)
         {
-            cyl((std._Container_base0*)i);
+            OrphanIterators((std._Container_base0*)i);
             picojson.value* end = (picojson.value*)(*(int*)((byte*)i + 4));
             picojson.value* current;
             // Each JSON value is destroyed in place at 16-byte steps before the storage is freed,
             // so strings, arrays and objects they own are released as well.
             for (current = (picojson.value*)(*(int*)i); current != end; current = (picojson.value*)((byte*)current + 16))
             {
-                cgt(current, 0u);
+                DestroyJsonValue(current, 0u);
             }
             // All three pointers are zeroed afterwards so the container reads as empty and is not
             // freed a second time.
@@ -715,7 +715,7 @@ internal partial class Module1
         picojson.value* _Last2 = _Last;
         while (_First2 != _Last2)
         {
-            cgt(_First2, 0u);
+            DestroyJsonValue(_First2, 0u);
             _First2 = (picojson.value*)((byte*)_First2 + 16);
         }
     }
@@ -743,13 +743,13 @@ internal partial class Module1
             {
                 // The error routine is expected to throw; the null return only runs if it comes
                 // back.
-                cym();
+                ThrowBadAlloc();
                 return null;
             }
             result = @new(_Count * 16u);
             if (result == null)
             {
-                cym();
+                ThrowBadAlloc();
                 return null;
             }
         }
@@ -837,13 +837,13 @@ internal partial class Module1
         {
             if (268435455u < _Count)
             {
-                cym();
+                ThrowBadAlloc();
                 return null;
             }
             result = @new(_Count * 16u);
             if (result == null)
             {
-                cym();
+                ThrowBadAlloc();
                 return null;
             }
         }

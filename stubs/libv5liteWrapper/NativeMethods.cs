@@ -12,7 +12,7 @@ internal static class NativeMethods
 
     internal static unsafe void CopyConstructBlock24(std.NativeBlock24* value0, std.NativeBlock24* value1) => Module1.ConstructNativeBlock24(value0, value1);
 
-    internal static unsafe void DestroyBlock24(std.NativeBlock24* value0) => Module1.brb(value0, true, 0);
+    internal static unsafe void DestroyBlock24(std.NativeBlock24* value0) => Module1.TidyString(value0, true, 0);
 
     internal static unsafe void CopyAssignCopyable(std.NativeCopyable* value0, std.NativeCopyable* value1) { }
 

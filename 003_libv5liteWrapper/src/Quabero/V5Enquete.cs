@@ -366,7 +366,7 @@ namespace Quabero
 
             // The answer number is stored as a string and converted in base 10 starting at index
             // 0; for example "12" gives 12.
-            this.AnswerNumber = (uint)Module1.cfy((std.NativeBlock24*)((IntPtr)answer + 48), 0, 10);
+            this.AnswerNumber = (uint)Module1.StringToInt((std.NativeBlock24*)((IntPtr)answer + 48), 0, 10);
 
             std.NativeBlock24* pAxInputData = (std.NativeBlock24*)((IntPtr)answer + 72);
             sbyte* pInputData    = (16u <= (uint)(*(int*)((IntPtr)pAxInputData + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxInputData) : (sbyte*)pAxInputData;

@@ -79,7 +79,7 @@ namespace libv5liteWrapper
 
             // Registers this managed object with the native pointer, so the native side can later
             // call the dispatch methods below.
-            Module1.cgu(pointer, this);
+            Module1.RegisterRemotePointer(pointer, this);
 
         }
 

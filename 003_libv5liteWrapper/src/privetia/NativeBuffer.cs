@@ -20,7 +20,7 @@ namespace privetia
             std.NativeSessionPointer* pmf = (std.NativeSessionPointer*)Module1.@new(8);
             if (pmf != null)
             {
-                created = Module1.ctu(pmf, sp);
+                created = Module1.CopyConstructSessionPointer(pmf, sp);
             }
             else
             {
@@ -36,7 +36,7 @@ namespace privetia
             {
                 // The native object is torn down first and its memory freed after, the reverse of
                 // the new-then-construct order above.
-                Module1.cti(current);
+                Module1.DestroySessionPointer(current);
                 Module1.delete(current);
             }
             // Cleared so that a repeated release never frees the same pointer twice.
@@ -48,7 +48,7 @@ namespace privetia
             std.NativeSessionPointer* current = sptr;
             if (current != null)
             {
-                Module1.cti(current);
+                Module1.DestroySessionPointer(current);
                 Module1.delete(current);
             }
             sptr = null;

@@ -20,7 +20,7 @@ namespace privetia
          Module1.@new ( 8u );
          if ( temp_1 != null )
          {
-            temp_0 = Module1.cwq ( temp_1 );
+            temp_0 = Module1.ConstructClientHolder ( temp_1 );
          }
          else
          {
@@ -48,7 +48,7 @@ namespace privetia
          {
             // Teardown runs before delete, because the holder must be destroyed before its memory
             // is released.
-            Module1.cun ( sp );
+            Module1.DestroyClientHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
@@ -58,7 +58,7 @@ namespace privetia
          std.NativeV5Client* sp = sptr;
          if ( sp != null )
          {
-            Module1.cun ( sp );
+            Module1.DestroyClientHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
@@ -69,7 +69,7 @@ namespace privetia
       /// </summary>
       unsafe public V5ClientHandle op_Assign ( std.NativeV5Client* sp )
       {
-         Module1.cya ( sptr, sp );
+         Module1.AssignClientHolder ( sptr, sp );
          return this;
       }
       /// <summary>
@@ -77,14 +77,14 @@ namespace privetia
       /// </summary>
       unsafe public void reset ()
       {
-         Module1.cwi ( sptr );
+         Module1.ResetClientHolder ( sptr );
       }
       /// <summary>
       /// Returns a raw native pointer that is only valid while this handle has not been disposed.
       /// </summary>
       unsafe public quabero.V5Client* op_MemberSelection ()
       {
-         return Module1.cwj ( sptr );
+         return Module1.GetClient ( sptr );
       }
       /// <summary>
       /// This attribute lets a corrupted-state exception from native teardown reach managed
@@ -124,7 +124,7 @@ namespace privetia
          Module1.@new ( 8u );
          if ( temp_1 != null )
          {
-            temp_0 = Module1.cwr ( temp_1 );
+            temp_0 = Module1.ConstructConferenceSinkHolder ( temp_1 );
          }
          else
          {
@@ -145,7 +145,7 @@ namespace privetia
          // Teardown before delete; if the field is left cleared, a repeated Dispose does nothing.
          if ( sp != null )
          {
-            Module1.cwk ( sp );
+            Module1.DestroyConferenceSinkHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
@@ -155,7 +155,7 @@ namespace privetia
          std.NativeConferenceSink* sp = sptr;
          if ( sp != null )
          {
-            Module1.cwk ( sp );
+            Module1.DestroyConferenceSinkHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
@@ -165,11 +165,11 @@ namespace privetia
       /// </summary>
       unsafe public void SetConferenceSink ( libv5liteWrapper.V5ConferenceEventSink* p )
       {
-         Module1.cyc ( sptr, p );
+         Module1.StoreConferenceSink ( sptr, p );
       }
       unsafe public libv5liteWrapper.V5ConferenceEventSink* op_MemberSelection ()
       {
-         return Module1.cwl ( sptr );
+         return Module1.GetConferenceSink ( sptr );
       }
       /// <summary>
       /// The returned pointer is owned by this handle, so callers must not free it or use it after
@@ -210,7 +210,7 @@ namespace privetia
          Module1.@new ( 8u );
          if ( temp_1 != null )
          {
-            temp_0 = Module1.cws ( temp_1 );
+            temp_0 = Module1.ConstructChatSinkHolder ( temp_1 );
          }
          else
          {
@@ -232,7 +232,7 @@ namespace privetia
          // twice.
          if ( sp != null )
          {
-            Module1.cwm ( sp );
+            Module1.DestroyChatSinkHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
@@ -242,18 +242,18 @@ namespace privetia
          std.NativeChatSink* sp = sptr;
          if ( sp != null )
          {
-            Module1.cwm ( sp );
+            Module1.DestroyChatSinkHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
       }
       unsafe public void SetChatSink ( libv5liteWrapper.V5ChatEventSink* p )
       {
-         Module1.cyd ( sptr, p );
+         Module1.StoreChatSink ( sptr, p );
       }
       unsafe public libv5liteWrapper.V5ChatEventSink* op_MemberSelection ()
       {
-         return Module1.cwn ( sptr );
+         return Module1.GetChatSink ( sptr );
       }
       /// <summary>
       /// The pointer stays owned by this handle and becomes invalid after Dispose.
@@ -294,7 +294,7 @@ namespace privetia
          Module1.@new ( 8u );
          if ( temp_1 != null )
          {
-            temp_0 = Module1.cwt ( temp_1 );
+            temp_0 = Module1.ConstructDeviceSinkHolder ( temp_1 );
          }
          else
          {
@@ -316,7 +316,7 @@ namespace privetia
          // twice.
          if ( sp != null )
          {
-            Module1.cwo ( sp );
+            Module1.DestroyDeviceSinkHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
@@ -326,18 +326,18 @@ namespace privetia
          std.NativeDeviceSink* sp = sptr;
          if ( sp != null )
          {
-            Module1.cwo ( sp );
+            Module1.DestroyDeviceSinkHolder ( sp );
             Module1.delete ( sp );
          }
          sptr = null;
       }
       unsafe public void SetDeviceSink ( libv5liteWrapper.V5DeviceEventSink* p )
       {
-         Module1.cye ( sptr, p );
+         Module1.StoreDeviceSink ( sptr, p );
       }
       unsafe public libv5liteWrapper.V5DeviceEventSink* op_MemberSelection ()
       {
-         return Module1.cwp ( sptr );
+         return Module1.GetDeviceSink ( sptr );
       }
       /// <summary>
       /// The pointer stays owned by this handle and becomes invalid after Dispose.
