@@ -1,8 +1,8 @@
 internal partial class Module1
 {
-    internal static unsafe void DisposeFe(std.RootHolder* self) => DestroyNodeHolder((std.NodeHolder*)self);
+    internal static unsafe void DisposeRootHolder(std.RootHolder* self) => DestroyNodeHolder((std.NodeHolder*)self);
 
-    internal static unsafe void DisposeFg(std.NodeContainer* self) => DestroyNodeHolder((std.NodeHolder*)self);
+    internal static unsafe void DisposeNodeContainer(std.NodeContainer* self) => DestroyNodeHolder((std.NodeHolder*)self);
 
     internal static unsafe void DisposeExceptionHm(boost.exception_detail.hm* self)
     {
@@ -90,7 +90,7 @@ internal partial class Module1
         return (global::System.WeakReference<libv5liteWrapper.BitArray32Observer>)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
     }
 
-    internal static unsafe void* DeleteStdMg(std.NativeBuffer* self, uint flags)
+    internal static unsafe void* DeleteBuffer(std.NativeBuffer* self, uint flags)
     {
         DestroyBuffer(self);
         // Bit 0 of flags asks for the storage to be released as well; with it clear, only the
@@ -101,7 +101,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void* DeleteStdMi(std.NativeSessionPointer* self, uint flags)
+    internal static unsafe void* DeleteSessionPointer(std.NativeSessionPointer* self, uint flags)
     {
         DestroySessionPointer(self);
         if ((flags & 1u) != 0u)
@@ -290,20 +290,20 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe libv5liteWrapper.Interop.NativeValueHandle* AssignWeakHandleQe(libv5liteWrapper.Interop.NativeValueHandle* self, msclr.NativeCopyTarget* __weak)
+    internal static unsafe libv5liteWrapper.Interop.NativeValueHandle* AssignWeakHandle(libv5liteWrapper.Interop.NativeValueHandle* self, msclr.NativeCopyTarget* __weak)
     {
         CopyWeakHandle((msclr.NativeCopyTarget*)self, __weak);
         return self;
     }
 
-    internal static unsafe void UpdateObserverQe(libv5liteWrapper.Interop.NativeValueHandle* self, quabero.NativeBitSource* @unmanaged)
+    internal static unsafe void UpdateObserver(libv5liteWrapper.Interop.NativeValueHandle* self, quabero.NativeBitSource* @unmanaged)
     {
         libv5liteWrapper.BitArray32Observer p = null;
         if (GetWeakTarget((msclr.NativeCopyTarget*)self).TryGetTarget(out p))
             p.Update(@unmanaged);
     }
 
-    internal static unsafe void FreeWeakHandleQe(libv5liteWrapper.Interop.NativeValueHandle* self) => FreeWeakHandle((msclr.NativeCopyTarget*)self);
+    internal static unsafe void FreeObserverHandle(libv5liteWrapper.Interop.NativeValueHandle* self) => FreeWeakHandle((msclr.NativeCopyTarget*)self);
 
     /// <summary>
     /// The self parameter is unused; p must come from Marshal.AllocHGlobal, since FreeHGlobal
@@ -771,7 +771,7 @@ internal partial class Module1
     /// Reads the CliObjectBuilder whose GCHandle the conference sink keeps at byte offset 8.
     /// </summary>
     [global::System.Security.SecuritySafeCritical]
-    internal static unsafe libv5liteWrapper.CliObjectBuilder GetObjectBuilder(msclr.vq* self)
+    internal static unsafe libv5liteWrapper.CliObjectBuilder GetObjectBuilder(msclr.ObjectBuilderHandle* self)
     {
         global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
         return (libv5liteWrapper.CliObjectBuilder)((global::System.Runtime.InteropServices.GCHandle)p1).Target;

@@ -8,7 +8,7 @@ using System.Security;
 internal partial class Module1
 {
     [SpecialName]
-    internal unsafe static std.NativeBlock24* ConstructNativeBlock24 (std.NativeBlock24* i, std.NativeBlock24* _Right)
+    internal unsafe static std.NativeString* ConstructNativeBlock24 (std.NativeString* i, std.NativeString* _Right)
     {
         *(int*)((byte*)i + 16) = 0;
         *(int*)((byte*)i + 20) = 0;
@@ -19,7 +19,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe std.NativeBlock24* ConstructNativeBlock24(std.NativeBlock24* i)
+    internal static unsafe std.NativeString* ConstructNativeBlock24(std.NativeString* i)
     {
         *(int*)((byte*)i + 16) = 0;
         *(int*)((byte*)i + 20) = 0;
@@ -36,12 +36,12 @@ internal partial class Module1
         // The target is read twice, once for the null test and once for the call; a listener
         // cleared between the two reads would make the second read return null, so clearing must
         // not race with callbacks.
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // Display name and mail address arrive as UTF-8 and go through the converter, while
             // version, token, URL, URI and status strings use new string(sbyte*), which decodes
             // with the system code page; do not swap the two without checking the native encoding.
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnSessionLinked(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(displayName), GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5AnyObject(logoUrl) as Dictionary<string, object>);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnSessionLinked(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(displayName), GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5AnyObject(logoUrl) as Dictionary<string, object>);
         }
         return;
     }
@@ -49,9 +49,9 @@ internal partial class Module1
     internal unsafe static void RaiseBeginSessionFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnBeginSessionFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnBeginSessionFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -59,10 +59,10 @@ internal partial class Module1
     internal unsafe static void RaiseVersionUnmatched (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* requireVersion)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             string version = new string(requireVersion);
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnVersionUnmatched(version);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnVersionUnmatched(version);
         }
         return;
     }
@@ -70,9 +70,9 @@ internal partial class Module1
     internal unsafe static void RaiseParticipantJoined (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag* participant)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantJoined(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantJoined(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
@@ -80,9 +80,9 @@ internal partial class Module1
     internal unsafe static void RaiseParticipantLeaved (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag* participant)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantLeaved(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantLeaved(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
@@ -90,11 +90,11 @@ internal partial class Module1
     internal unsafe static void RaiseReceiveJoinConferenceRequest (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* token, sbyte* V5LiteURL)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             string tokenText = new string(token);
             string url = new string(V5LiteURL);
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnReceiveJoinConferenceRequest(tokenText, url);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnReceiveJoinConferenceRequest(tokenText, url);
         }
         return;
     }
@@ -102,24 +102,24 @@ internal partial class Module1
     internal unsafe static void RaiseJoinConferenceFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnJoinConferenceFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnJoinConferenceFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseVideoRawFrame (libv5liteWrapper.V5ConferenceEventSink* i, VideoRawFrame_tag* rawFrame)
     {
-        ReadSinkHandle((msclr.wb*)((byte*)i + 4));
+        ReadSinkHandle((msclr.ConferenceSinkHandle*)((byte*)i + 4));
     }
 
     internal unsafe static void RaiseJoinedConference (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceInfo_tag* conferenceInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnJoinedConference(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnJoinedConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
         }
         return;
     }
@@ -127,9 +127,9 @@ internal partial class Module1
     internal unsafe static void RaiseLeavedConference (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnLeavedConference(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnLeavedConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -137,9 +137,9 @@ internal partial class Module1
     internal unsafe static void RaiseRemoteSourceAdded (libv5liteWrapper.V5ConferenceEventSink* i, V5RemoteSourceChanged_tag* change)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoteSourceAdded(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRemoteSourceAdded(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
         }
         return;
     }
@@ -147,9 +147,9 @@ internal partial class Module1
     internal unsafe static void RaiseRemoteSourceRemove (libv5liteWrapper.V5ConferenceEventSink* i, V5RemoteSourceChanged_tag* change)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoteSourceRemove(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRemoteSourceRemove(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
         }
         return;
     }
@@ -157,11 +157,11 @@ internal partial class Module1
     internal unsafe static void RaiseParticipantListUpdated (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag** participants, uint length)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // The element count is passed on unchanged alongside the built array, so listeners see
             // the native length even if the builder returns a different number of entries.
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantListUpdated(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ParticipantArray(participants, length), length);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantListUpdated(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ParticipantArray(participants, length), length);
         }
         return;
     }
@@ -169,9 +169,9 @@ internal partial class Module1
     internal unsafe static void RaiseConferenceStatusUpdated (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceStatus_tag* conferenceStatus)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceStatusUpdated(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceStatus(conferenceStatus));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceStatusUpdated(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceStatus(conferenceStatus));
         }
         return;
     }
@@ -179,10 +179,10 @@ internal partial class Module1
     internal unsafe static void RaiseAddShare (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* uri, [MarshalAs(UnmanagedType.U1)] bool isSelfShare)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             string uriText = new string(uri);
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnAddShare(uriText, isSelfShare);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnAddShare(uriText, isSelfShare);
         }
         return;
     }
@@ -190,10 +190,10 @@ internal partial class Module1
     internal unsafe static void RaiseRemoveShare (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* uri, [MarshalAs(UnmanagedType.U1)] bool isSelfShare)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             string uriText = new string(uri);
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRemoveShare(uriText, isSelfShare);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRemoveShare(uriText, isSelfShare);
         }
         return;
     }
@@ -201,21 +201,21 @@ internal partial class Module1
     internal unsafe static void RaiseUnwatchShare (libv5liteWrapper.V5ConferenceEventSink* i)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnUnwatchShare();
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnUnwatchShare();
         }
         return;
     }
 
-    internal unsafe static void RaiseSelectedParticipantsUpdated (libv5liteWrapper.V5ConferenceEventSink* i, std.rk* selectedURI)
+    internal unsafe static void RaiseSelectedParticipantsUpdated (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeStringList* selectedURI)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // Only the number of selected URIs reaches the listener, not the URIs themselves. Each
             // element is 24 bytes, so a 72-byte span gives 3.
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnSelectedParticipantsUpdated((int)GetSelectedCount(selectedURI));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnSelectedParticipantsUpdated((int)GetSelectedCount(selectedURI));
         }
         return;
     }
@@ -223,9 +223,9 @@ internal partial class Module1
     internal unsafe static void RaiseReconnectConference (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceInfo_tag* conferenceInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnReconnectConference(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnReconnectConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
         }
         return;
     }
@@ -233,9 +233,9 @@ internal partial class Module1
     internal unsafe static void RaiseAsyncError (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnAsyncError(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnAsyncError(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -243,10 +243,10 @@ internal partial class Module1
     internal unsafe static void RaiseInviteMailIsSent (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo, sbyte* status, sbyte* mailAddress)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             string statusText = new string(status);
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnInviteMailIsSent(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo), statusText, libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(mailAddress));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnInviteMailIsSent(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo), statusText, libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(mailAddress));
         }
         return;
     }
@@ -254,12 +254,12 @@ internal partial class Module1
     internal unsafe static void RaiseFloatingWindow (libv5liteWrapper.V5ConferenceEventSink* i, HWND__* window)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // The window handle is passed as a raw pointer value; the listener receives no
             // ownership of the window.
             IntPtr handle = (IntPtr)(void*)window;
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnFloatingWindow(handle);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnFloatingWindow(handle);
         }
         return;
     }
@@ -267,9 +267,9 @@ internal partial class Module1
     internal unsafe static void RaiseRcvRejectParticipant (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag* participant)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnRcvRejectParticipant(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRcvRejectParticipant(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
@@ -277,9 +277,9 @@ internal partial class Module1
     internal unsafe static void RaisePastTimeStart (libv5liteWrapper.V5ConferenceEventSink* i)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnPastTimeStart();
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnPastTimeStart();
         }
         return;
     }
@@ -287,9 +287,9 @@ internal partial class Module1
     internal unsafe static void RaisePastTimeStop (libv5liteWrapper.V5ConferenceEventSink* i)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnPastTimeStop();
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnPastTimeStop();
         }
         return;
     }
@@ -297,9 +297,9 @@ internal partial class Module1
     internal unsafe static void RaiseConferenceNameChangeFailed (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* nowConferenceName)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceNameChangeFailed(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(nowConferenceName));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceNameChangeFailed(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(nowConferenceName));
         }
         return;
     }
@@ -307,9 +307,9 @@ internal partial class Module1
     internal unsafe static void RaiseNowMaintenance (libv5liteWrapper.V5ConferenceEventSink* i, long maintenanceStartTime, long maintenanceEndTime)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnNowMaintenance(maintenanceStartTime, maintenanceEndTime);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnNowMaintenance(maintenanceStartTime, maintenanceEndTime);
         }
         return;
     }
@@ -317,9 +317,9 @@ internal partial class Module1
     internal unsafe static void RaiseConferenceStatisticsNotice (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceStatisticsAllInfo_tag* confStatInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceStatisticsNotice(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ConferenceStatisticsAllInfo(confStatInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceStatisticsNotice(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceStatisticsAllInfo(confStatInfo));
         }
         return;
     }
@@ -327,9 +327,9 @@ internal partial class Module1
     internal unsafe static void RaiseConferenceEndTimeOverNotice (libv5liteWrapper.V5ConferenceEventSink* i, int minutes)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnConferenceEndTimeOverNotice(minutes);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceEndTimeOverNotice(minutes);
         }
         return;
     }
@@ -337,9 +337,9 @@ internal partial class Module1
     internal unsafe static void RaiseLibFatalError (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnLibFatalError(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnLibFatalError(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -347,21 +347,21 @@ internal partial class Module1
     internal unsafe static void RaiseResultRecordStatus (libv5liteWrapper.V5ConferenceEventSink* i, V5ResultRecordStatusInfo_tag* recStatus)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // The status object is built directly from the native pointer instead of through the
             // builder at offset 8.
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnResultRecordStatus(new V5ResultRecordStatusInfoCli(recStatus));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnResultRecordStatus(new V5ResultRecordStatusInfoCli(recStatus));
         }
         return;
     }
 
-    internal unsafe static void RaiseSharingWindowPointingApproval (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeBlock24* uri, V5Size_tag* size)
+    internal unsafe static void RaiseSharingWindowPointingApproval (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeString* uri, V5Size_tag* size)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnSharingWindowPointingApproval(new libv5liteWrapper.V5RemoteDesktopInfo(uri, size));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnSharingWindowPointingApproval(new libv5liteWrapper.V5RemoteDesktopInfo(uri, size));
         }
         return;
     }
@@ -369,17 +369,17 @@ internal partial class Module1
     internal unsafe static void RaiseEnqueteListIsFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteListIsFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteListIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
-    internal unsafe static void RaiseEnqueteListIsSuccess (libv5liteWrapper.V5ConferenceEventSink* i, std.vw* enqueteList)
+    internal unsafe static void RaiseEnqueteListIsSuccess (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeEnqueteList* enqueteList)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // The array is sized once, but the loop bound is recomputed on every pass; the native
             // vector must not change during the loop or the index can run past the array.
@@ -391,7 +391,7 @@ internal partial class Module1
                 var tmp_ptr = GetEnqueteAt(enqueteList, i0);
                 tmp_array[i0] = new Quabero.Enquete(tmp_ptr);
             }
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteListIsSuccess(tmp_array);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteListIsSuccess(tmp_array);
         }
         return;
     }
@@ -399,17 +399,17 @@ internal partial class Module1
     internal unsafe static void RaiseEnqueteDetailIsFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteDetailIsFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteDetailIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
-    internal unsafe static void RaiseEnqueteDetailIsSuccess (libv5liteWrapper.V5ConferenceEventSink* i, V5Enquete_tag* enquete, std.rm* attrList)
+    internal unsafe static void RaiseEnqueteDetailIsSuccess (libv5liteWrapper.V5ConferenceEventSink* i, V5Enquete_tag* enquete, std.NativeEnqueteAttributeList* attrList)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
             // The enquete and each attribute wrap native pointers that are only valid for the
             // duration of this callback, unless their constructors copy the data.
@@ -421,7 +421,7 @@ internal partial class Module1
                 V5EnqueteAttribute_tag *ptr = GetAttributeAt(attrList, j);
                 attrArray[j] = new Quabero.EnqueteAttribute(ptr);
             }
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteDetailIsSuccess(enqueteCS, attrArray);
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteDetailIsSuccess(enqueteCS, attrArray);
         }
         return;
     }
@@ -429,9 +429,9 @@ internal partial class Module1
     internal unsafe static void RaiseCreateEnqueteIsFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnCreateEnqueteIsFailed(GetObjectBuilder((msclr.vq*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnCreateEnqueteIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -439,9 +439,9 @@ internal partial class Module1
     internal unsafe static void RaiseEnqueteAnswerAggregateEnd (libv5liteWrapper.V5ConferenceEventSink* i)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnEnqueteAnswerAggregateEnd();
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteAnswerAggregateEnd();
         }
         return;
     }
@@ -449,9 +449,9 @@ internal partial class Module1
     internal unsafe static void RaiseParticipantLimitInfo (libv5liteWrapper.V5ConferenceEventSink* i, V5AppParticipantLimit_tag* participantLimit)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnParticipantLimitInfo(new Quabero.ParticipantLimit(participantLimit));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantLimitInfo(new Quabero.ParticipantLimit(participantLimit));
         }
         return;
     }
@@ -459,9 +459,9 @@ internal partial class Module1
     internal unsafe static void RaiseCPUUsageWarningInfo (libv5liteWrapper.V5ConferenceEventSink* i, V5AppCPUWarning_tag* cpuWarning)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnCPUUsageWarningInfo(new Quabero.CPUWarning(cpuWarning));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnCPUUsageWarningInfo(new Quabero.CPUWarning(cpuWarning));
         }
         return;
     }
@@ -469,9 +469,9 @@ internal partial class Module1
     internal unsafe static void RaiseStreamAlarmInfo (libv5liteWrapper.V5ConferenceEventSink* i, V5StreamAlarmInfo_teg* streamAlarmInfo)
     {
         libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.wb*)rhs) != null)
+        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
         {
-            ReadSinkHandleForCall((msclr.wb*)rhs).OnStreamAlarmInfo(new Quabero.StreamAlarmInfo(streamAlarmInfo));
+            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnStreamAlarmInfo(new Quabero.StreamAlarmInfo(streamAlarmInfo));
         }
         return;
     }
@@ -481,7 +481,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void SetConferenceSink (libv5liteWrapper.V5ConferenceEventSink* i, libv5liteWrapper.IV5ConferenceEventSinkCli iV5ConferenceEventSinkCli)
     {
-        SetHandleTarget((msclr.wb*)((byte*)i + 4), iV5ConferenceEventSinkCli);
+        SetHandleTarget((msclr.ConferenceSinkHandle*)((byte*)i + 4), iV5ConferenceEventSinkCli);
     }
 
     /// <summary>
@@ -490,22 +490,22 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void ClearConferenceSink (libv5liteWrapper.V5ConferenceEventSink* i)
     {
-        SetHandleTarget((msclr.wb*)((byte*)i + 4), null);
+        SetHandleTarget((msclr.ConferenceSinkHandle*)((byte*)i + 4), null);
     }
 
-    internal static unsafe void Clear(std.ck* i)
+    internal static unsafe void Clear(std.NativeValueList* i)
     {
         DestroyElements(i);
     }
 
-    internal static unsafe uint GetCount(std.ck* i)
+    internal static unsafe uint GetCount(std.NativeValueList* i)
     {
         // The container is a {begin, end, capacity} triple of 32-bit pointers holding 16-byte JSON
         // values, so the byte span shifted right by 4 gives the count, e.g. 48 bytes gives 3.
         return (uint)(*(int*)((byte*)i + 4) - *(int*)i >> 4);
     }
 
-    internal unsafe static msclr.wb* AllocHandle (msclr.wb* i, libv5liteWrapper.IV5ConferenceEventSinkCli t)
+    internal unsafe static msclr.ConferenceSinkHandle* AllocHandle (msclr.ConferenceSinkHandle* i, libv5liteWrapper.IV5ConferenceEventSinkCli t)
     {
         // Allocates a normal (non-pinned) GCHandle so the listener stays reachable from native
         // memory; the handle must later be released through FreeHandle, or the listener is never
@@ -517,7 +517,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal unsafe static void FreeHandle(msclr.wb* i)
+    internal unsafe static void FreeHandle(msclr.ConferenceSinkHandle* i)
     {
         // The slot holds a GCHandle stored as a 32-bit int, so this bridge assumes a 32-bit
         // process; a 64-bit handle would be truncated on store and corrupt on read. FromIntPtr on
@@ -530,7 +530,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal unsafe static msclr.wb* SetHandleTarget (msclr.wb* i, libv5liteWrapper.IV5ConferenceEventSinkCli t)
+    internal unsafe static msclr.ConferenceSinkHandle* SetHandleTarget (msclr.ConferenceSinkHandle* i, libv5liteWrapper.IV5ConferenceEventSinkCli t)
     {
         IntPtr h = new IntPtr(*(int*)i);
         GCHandle handle = GCHandle.FromIntPtr(h);
@@ -539,7 +539,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal unsafe static libv5liteWrapper.IV5ConferenceEventSinkCli ReadSinkHandle(msclr.wb* i)
+    internal unsafe static libv5liteWrapper.IV5ConferenceEventSinkCli ReadSinkHandle(msclr.ConferenceSinkHandle* i)
     {
         IntPtr h = new IntPtr(*(int*)i);
         GCHandle handle = GCHandle.FromIntPtr(h);
@@ -547,78 +547,78 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal unsafe static libv5liteWrapper.IV5ConferenceEventSinkCli ReadSinkHandleForCall(msclr.wb* i)
+    internal unsafe static libv5liteWrapper.IV5ConferenceEventSinkCli ReadSinkHandleForCall(msclr.ConferenceSinkHandle* i)
     {
         IntPtr h = new IntPtr(*(int*)i);
         GCHandle handle = GCHandle.FromIntPtr(h);
         return (libv5liteWrapper.IV5ConferenceEventSinkCli)handle.Target;
     }
 
-    internal static unsafe uint GetSelectedCount(std.rk* i)
+    internal static unsafe uint GetSelectedCount(std.NativeStringList* i)
     {
         // Every count helper divides the end-minus-begin byte span by the native element size;
         // these sizes must match the native structs exactly, or counts and indexing both go wrong.
         return (uint)((*(int*)((byte*)i + 4) - *(int*)i) / 24);
     }
 
-    internal static unsafe uint GetEnqueteCount(std.vw* i)
+    internal static unsafe uint GetEnqueteCount(std.NativeEnqueteList* i)
     {
         return (uint)((*(int*)((byte*)i + 4) - *(int*)i) / 84);
     }
 
-    internal static unsafe V5Enquete_tag* GetEnqueteAt(std.vw* i, uint _Pos)
+    internal static unsafe V5Enquete_tag* GetEnqueteAt(std.NativeEnqueteList* i, uint _Pos)
     {
         // Indexing does no bounds check; callers must keep _Pos below the matching count.
         return (V5Enquete_tag*)(*(int*)i + (int)(_Pos * 84u));
     }
 
-    internal static unsafe uint GetAttributeCount(std.rm* i)
+    internal static unsafe uint GetAttributeCount(std.NativeEnqueteAttributeList* i)
     {
         return (uint)((*(int*)((byte*)i + 4) - *(int*)i) / 72);
     }
 
-    internal static unsafe V5EnqueteAttribute_tag* GetAttributeAt(std.rm* i, uint _Pos)
+    internal static unsafe V5EnqueteAttribute_tag* GetAttributeAt(std.NativeEnqueteAttributeList* i, uint _Pos)
     {
         return (V5EnqueteAttribute_tag*)(*(int*)i + (int)(_Pos * 72u));
     }
 
-    internal static unsafe uint GetLabelCount(std.vx* i)
+    internal static unsafe uint GetLabelCount(std.NativeEnqueteAttributeLabelList* i)
     {
         return (uint)((*(int*)((byte*)i + 4) - *(int*)i) / 28);
     }
 
-    internal static unsafe V5EnqueteAttributeLabel_tag* GetLabelAt(std.vx* i, uint _Pos)
+    internal static unsafe V5EnqueteAttributeLabel_tag* GetLabelAt(std.NativeEnqueteAttributeLabelList* i, uint _Pos)
     {
         return (V5EnqueteAttributeLabel_tag*)(*(int*)i + (int)(_Pos * 28u));
     }
 
-    internal static unsafe uint GetIntCount(std.vy* i)
+    internal static unsafe uint GetIntCount(std.NativeIntList* i)
     {
         // Elements are 4-byte ints, so a span of 20 bytes gives 5.
         return (uint)(*(int*)((byte*)i + 4) - *(int*)i >> 2);
     }
 
-    internal static unsafe int* GetIntAt(std.vy* i, uint _Pos)
+    internal static unsafe int* GetIntAt(std.NativeIntList* i, uint _Pos)
     {
         return (int*)(*(int*)i + (int)(_Pos * 4u));
     }
 
-    internal static unsafe uint GetAggregateCount(std.vz* i)
+    internal static unsafe uint GetAggregateCount(std.NativeEnqueteAnswerAggregateList* i)
     {
         return (uint)((*(int*)((byte*)i + 4) - *(int*)i) / 96);
     }
 
-    internal static unsafe V5EnqueteAnswerAggregate_tag* GetAggregateAt(std.vz* i, uint _Pos)
+    internal static unsafe V5EnqueteAnswerAggregate_tag* GetAggregateAt(std.NativeEnqueteAnswerAggregateList* i, uint _Pos)
     {
         return (V5EnqueteAnswerAggregate_tag*)(*(int*)i + (int)(_Pos * 96u));
     }
 
-    internal static unsafe uint GetUnansweredCount(std.wa* i)
+    internal static unsafe uint GetUnansweredCount(std.NativeEnqueteAnswerUnansweredList* i)
     {
         return (uint)((*(int*)((byte*)i + 4) - *(int*)i) / 48);
     }
 
-    internal static unsafe V5EnqueteAnswerUnanswered_tag* GetUnansweredAt(std.wa* i, uint _Pos)
+    internal static unsafe V5EnqueteAnswerUnanswered_tag* GetUnansweredAt(std.NativeEnqueteAnswerUnansweredList* i, uint _Pos)
     {
         return (V5EnqueteAnswerUnanswered_tag*)(*(int*)i + (int)(_Pos * 48u));
     }
@@ -628,19 +628,19 @@ internal partial class Module1
         return p;
     }
 
-    internal static unsafe std.NodeHandle* CopyBeginTo(std.ck* i, std.NodeHandle* p)
+    internal static unsafe std.NodeHandle* CopyBeginTo(std.NativeValueList* i, std.NodeHandle* p)
     {
         *(int*)p = *(int*)i;
         return p;
     }
 
-    internal static unsafe std.NodeHandle* CopyEndTo(std.ck* i, std.NodeHandle* p)
+    internal static unsafe std.NodeHandle* CopyEndTo(std.NativeValueList* i, std.NodeHandle* p)
     {
         *(int*)p = *(int*)((byte*)i + 4);
         return p;
     }
 
-    internal static unsafe void DestroyElements(std.ck* i)
+    internal static unsafe void DestroyElements(std.NativeValueList* i)
     {
         // An empty container has a null begin pointer and needs no work, so calling this twice is
         // harmless.
@@ -677,17 +677,17 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe std.ValueAllocatorRef* ReturnFwArgument(std.fv* i, std.ValueAllocatorRef* p)
+    internal static unsafe std.ValueAllocatorRef* ReturnValueAllocatorRef(std.fv* i, std.ValueAllocatorRef* p)
     {
         return p;
     }
 
-    internal static unsafe std.ValueAllocatorRef* PassThroughFw(std.ValueAllocatorRef* i, std.ValueAllocatorRef* p)
+    internal static unsafe std.ValueAllocatorRef* PassThroughValueAllocatorRef(std.ValueAllocatorRef* i, std.ValueAllocatorRef* p)
     {
         return p;
     }
 
-    internal static unsafe std.NodeAllocatorRef* PassThroughGd(std.NodeAllocatorRef* i, std.NodeAllocatorRef* p)
+    internal static unsafe std.NodeAllocatorRef* PassThroughNodeAllocatorRef(std.NodeAllocatorRef* i, std.NodeAllocatorRef* p)
     {
         return p;
     }
@@ -702,14 +702,14 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe uint GetMaxSize(std.ck* i)
+    internal static unsafe uint GetMaxSize(std.NativeValueList* i)
     {
         // This is the largest element count whose byte size (count times 16) still fits in 32
         // bits.
         return 268435455u;
     }
 
-    internal unsafe static void DestroyRange (std.ck* i, picojson.value* _First, picojson.value* _Last)
+    internal unsafe static void DestroyRange (std.NativeValueList* i, picojson.value* _First, picojson.value* _Last)
     {
         picojson.value* _First2 = _First;
         picojson.value* _Last2 = _Last;
@@ -759,11 +759,11 @@ internal partial class Module1
     internal static unsafe void DeallocateValues(std.ValueAllocatorRef* i, picojson.value* _Ptr, uint _Count)
     {
         // The count is ignored because plain delete does not need the size; memory must come from
-        // AllocateValues or AllocateFuValues.
+        // AllocateValues.
         delete(_Ptr);
     }
 
-    internal static unsafe std.ValueAllocator* PassThroughFu(std.ValueAllocator* i, std.ValueAllocator* _Al)
+    internal static unsafe std.ValueAllocator* PassThroughValueAllocator(std.ValueAllocator* i, std.ValueAllocator* _Al)
     {
         return i;
     }
@@ -786,7 +786,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe std.NodeAllocator* PassThroughGz(std.NodeAllocator* i, std.NodeAllocator* _Al)
+    internal static unsafe std.NodeAllocator* PassThroughNodeAllocator(std.NodeAllocator* i, std.NodeAllocator* _Al)
     {
         return i;
     }
@@ -814,7 +814,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe std.ValueAllocator* SelectFuArgument(std.ValueAllocator* i, std.ValueAllocator* p)
+    internal static unsafe std.ValueAllocator* SelectValueAllocatorArgument(std.ValueAllocator* i, std.ValueAllocator* p)
     {
         return p;
     }
@@ -825,12 +825,12 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe void DeallocateFuValues(std.ValueAllocator* i, picojson.value* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocateValues(std.ValueAllocator* i, picojson.value* _Ptr, uint __unnamed001)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe picojson.value* AllocateFuValues(std.ValueAllocator* i, uint _Count)
+    internal static unsafe picojson.value* AllocateValues(std.ValueAllocator* i, uint _Count)
     {
         void* result = null;
         if (_Count != 0u)
@@ -850,22 +850,22 @@ internal partial class Module1
         return (picojson.value*)result;
     }
 
-    internal static unsafe uint GetMaxSizeFw(std.ValueAllocatorRef* i)
+    internal static unsafe uint GetMaxSize(std.ValueAllocatorRef* i)
     {
         return 268435455u;
     }
 
-    internal static unsafe void DeallocateGdValues(std.NodeAllocatorRef* i, std.TreeNode* _Ptr, uint _Count)
+    internal static unsafe void DeallocateNodes(std.NodeAllocatorRef* i, std.TreeNode* _Ptr, uint _Count)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe std.NodeAllocator* SelectGzArgument(std.NodeAllocator* i, std.NodeAllocator* p)
+    internal static unsafe std.NodeAllocator* SelectNodeAllocatorArgument(std.NodeAllocator* i, std.NodeAllocator* p)
     {
         return p;
     }
 
-    internal static unsafe std.NodeAllocator* ReturnGzSelf(std.NodeAllocator* i)
+    internal static unsafe std.NodeAllocator* ReturnNodeAllocatorSelf(std.NodeAllocator* i)
     {
         return i;
     }

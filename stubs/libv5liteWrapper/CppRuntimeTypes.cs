@@ -7,14 +7,14 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct ck { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct rk { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct rm { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct vw { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct vx { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct vy { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct vz { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct wa { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeValueList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeStringList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeEnqueteAttributeList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeEnqueteList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeEnqueteAttributeLabelList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeIntList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeEnqueteAnswerAggregateList { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeEnqueteAnswerUnansweredList { }
     [StructLayout(LayoutKind.Sequential, Size = 12)] public struct fv { }
     [StructLayout(LayoutKind.Sequential, Size = 12)] public struct gy { }
     [StructLayout(LayoutKind.Sequential, Size = 12)] public struct NativeWindowList { }
@@ -120,8 +120,8 @@ namespace picojson
 
 namespace msclr
 {
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct wb { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct vq { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ConferenceSinkHandle { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ObjectBuilderHandle { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct NativeCopyTarget { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct StartRecordHandle { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct StopRecordHandle { }

@@ -17,13 +17,13 @@ internal partial class Module1
 
     // std::string: text inline while the capacity at offset 20 is below 16, else a 4-byte
     // pointer at offset 0; the size is at offset 16.
-    internal static unsafe sbyte* GetCString(std.NativeBlock24* s) => 16u <= *(uint*)((byte*)s + 20) ? (sbyte*)*(uint*)s : (sbyte*)s;
+    internal static unsafe sbyte* GetCString(std.NativeString* s) => 16u <= *(uint*)((byte*)s + 20) ? (sbyte*)*(uint*)s : (sbyte*)s;
 
     /// <summary>
     /// std::string::_Tidy: with built set, frees heap text after keeping its first newSize
     /// bytes inline; then the string is inline with capacity 15 and the given size.
     /// </summary>
-    internal static unsafe void TidyString(std.NativeBlock24* s, bool built, uint newSize)
+    internal static unsafe void TidyString(std.NativeString* s, bool built, uint newSize)
     {
         if (built && 16u <= *(uint*)((byte*)s + 20))
         {
@@ -40,7 +40,7 @@ internal partial class Module1
     /// std::string::assign(right, pos, count): copies at most count bytes of right from pos on,
     /// moving the text to a heap block from operator new when it no longer fits inline.
     /// </summary>
-    internal static unsafe std.NativeBlock24* AssignString(std.NativeBlock24* s, std.NativeBlock24* right, uint pos, uint count)
+    internal static unsafe std.NativeString* AssignString(std.NativeString* s, std.NativeString* right, uint pos, uint count)
     {
         uint size = *(uint*)((byte*)right + 16);
         uint num = Math.Min(count, size - pos);
@@ -63,7 +63,7 @@ internal partial class Module1
     /// std::stoi: reads an optional sign and decimal digits after leading white space; the
     /// index out-pointer is null at every call.
     /// </summary>
-    internal static unsafe int StringToInt(std.NativeBlock24* s, uint idx, int @base)
+    internal static unsafe int StringToInt(std.NativeString* s, uint idx, int @base)
     {
         string text = new string(GetCString(s)).TrimStart();
         int end = text.Length > 0 && (text[0] == '-' || text[0] == '+') ? 1 : 0;
@@ -73,13 +73,13 @@ internal partial class Module1
     }
 
     // std::vector of V5Window_tag and of V5Desktop_tag: {begin, end, capacity} of 4-byte pointers.
-    internal static unsafe uint GetStdFcSize(std.NativeWindowList* v) => (*(uint*)((byte*)v + 4) - *(uint*)v) / (uint)sizeof(V5Window_tag);
+    internal static unsafe uint GetWindowCount(std.NativeWindowList* v) => (*(uint*)((byte*)v + 4) - *(uint*)v) / (uint)sizeof(V5Window_tag);
 
-    internal static unsafe V5Window_tag* GetStdFcItem(std.NativeWindowList* v, uint pos) => (V5Window_tag*)(*(uint*)v + pos * (uint)sizeof(V5Window_tag));
+    internal static unsafe V5Window_tag* GetWindowAt(std.NativeWindowList* v, uint pos) => (V5Window_tag*)(*(uint*)v + pos * (uint)sizeof(V5Window_tag));
 
-    internal static unsafe uint GetStdFdSize(std.NativeDesktopList* v) => (*(uint*)((byte*)v + 4) - *(uint*)v) / (uint)sizeof(V5Desktop_tag);
+    internal static unsafe uint GetDesktopCount(std.NativeDesktopList* v) => (*(uint*)((byte*)v + 4) - *(uint*)v) / (uint)sizeof(V5Desktop_tag);
 
-    internal static unsafe V5Desktop_tag* GetStdFdItem(std.NativeDesktopList* v, uint pos) => (V5Desktop_tag*)(*(uint*)v + pos * (uint)sizeof(V5Desktop_tag));
+    internal static unsafe V5Desktop_tag* GetDesktopAt(std.NativeDesktopList* v, uint pos) => (V5Desktop_tag*)(*(uint*)v + pos * (uint)sizeof(V5Desktop_tag));
 
     internal static milevex5cli.V5CODE_tag GetV5CodeDefault() => default(milevex5cli.V5CODE_tag);
 

@@ -10,9 +10,9 @@ internal static class NativeMethods
 
     internal static unsafe void delete(void* p) => Marshal.FreeHGlobal((IntPtr)p);
 
-    internal static unsafe void CopyConstructBlock24(std.NativeBlock24* value0, std.NativeBlock24* value1) => Module1.ConstructNativeBlock24(value0, value1);
+    internal static unsafe void CopyConstructString(std.NativeString* value0, std.NativeString* value1) => Module1.ConstructNativeBlock24(value0, value1);
 
-    internal static unsafe void DestroyBlock24(std.NativeBlock24* value0) => Module1.TidyString(value0, true, 0);
+    internal static unsafe void DestroyString(std.NativeString* value0) => Module1.TidyString(value0, true, 0);
 
     internal static unsafe void CopyAssignCopyable(std.NativeCopyable* value0, std.NativeCopyable* value1) { }
 

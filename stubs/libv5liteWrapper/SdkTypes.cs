@@ -8,7 +8,7 @@ public unsafe struct V5ErrorInfo_tag
     public int code;
     public int category;
     public int reason;
-    public std.NativeBlock24 status;
+    public std.NativeString status;
 }
 
 public unsafe struct V5Participant_tag
@@ -74,8 +74,8 @@ public unsafe struct V5ChatMessage_tag
 
 public struct V5DeviceName
 {
-    public std.NativeBlock24 name;
-    public std.NativeBlock24 phyDevName;
+    public std.NativeString name;
+    public std.NativeString phyDevName;
 }
 
 public unsafe struct V5RemoteSourceChanged_tag
@@ -95,13 +95,13 @@ public struct V5WindowsAndDesktops
 public struct V5Window_tag
 {
     public int appWindowId;
-    public std.NativeBlock24 appWindowAppName;
+    public std.NativeString appWindowAppName;
 }
 
 public struct V5Desktop_tag
 {
     public int sysDesktopId;
-    public std.NativeBlock24 sysDesktopName;
+    public std.NativeString sysDesktopName;
     public V5VRect_tag sysDesktopRect;
 }
 

@@ -18,7 +18,7 @@ namespace V5Lite.Tests.Wrapper
         public ConferenceEventTests()
         {
             byte* sink = LowMemory.Alloc(12);
-            Module1.AllocHandle((msclr.wb*)(sink + 4), null);
+            Module1.AllocHandle((msclr.ConferenceSinkHandle*)(sink + 4), null);
             Module1.SetConferenceSink((V5ConferenceEventSink*)sink, m_listener);
             *(int*)(sink + 8) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(new CliObjectBuilder()));
             m_sink = (V5ConferenceEventSink*)sink;

@@ -40,7 +40,7 @@ namespace V5Lite.Tests.Wrapper
             byte* e = LowMemory.PutVector(list, 84, 2);
             PutEnquete(e, "q-1", 1, LongTitle, "Why?");
             PutEnquete(e + 84, "enquete-0000000002", 2, "Lunch", "Where shall we eat today?");
-            Module1.RaiseEnqueteListIsSuccess(m_rec.Sink, (std.vw*)list);
+            Module1.RaiseEnqueteListIsSuccess(m_rec.Sink, (std.NativeEnqueteList*)list);
 
             var got = (Enquete[])m_rec.Arg("OnEnqueteListIsSuccess");
             Assert.Equal(2, got.Length);
@@ -48,7 +48,7 @@ namespace V5Lite.Tests.Wrapper
             AssertEnquete(got[1], "enquete-0000000002", 2, "Lunch", "Where shall we eat today?");
 
             LowMemory.PutVector(list, 84, 0);
-            Module1.RaiseEnqueteListIsSuccess(m_rec.Sink, (std.vw*)list);
+            Module1.RaiseEnqueteListIsSuccess(m_rec.Sink, (std.NativeEnqueteList*)list);
             Assert.Empty((Enquete[])m_rec.Arg("OnEnqueteListIsSuccess"));
         }
 
@@ -65,7 +65,7 @@ namespace V5Lite.Tests.Wrapper
                 LowMemory.PutStdString(a + k * 72 + 24, k == 0 ? "赤" : "a rather long blue label");
                 LowMemory.PutStdString(a + k * 72 + 48, (k + 1).ToString());
             }
-            Module1.RaiseEnqueteDetailIsSuccess(m_rec.Sink, (V5Enquete_tag*)e, (std.rm*)list);
+            Module1.RaiseEnqueteDetailIsSuccess(m_rec.Sink, (V5Enquete_tag*)e, (std.NativeEnqueteAttributeList*)list);
 
             object[] args = m_rec.Calls["OnEnqueteDetailIsSuccess"];
             AssertEnquete((Enquete)args[0], "q-9", 0, "Colour", LongTitle);
@@ -108,24 +108,24 @@ namespace V5Lite.Tests.Wrapper
             LowMemory.PutStdString(r + 24, "山田 太郎");
             LowMemory.PutStdString(r + 48, "12");
             LowMemory.PutStdString(r + 72, "free text answer, long");
-            Assert.Equal(2u, Module1.GetAggregateCount((std.vz*)v));
-            var ag = new EnqueteAnswerAggregate(Module1.GetAggregateAt((std.vz*)v, 1));
+            Assert.Equal(2u, Module1.GetAggregateCount((std.NativeEnqueteAnswerAggregateList*)v));
+            var ag = new EnqueteAnswerAggregate(Module1.GetAggregateAt((std.NativeEnqueteAnswerAggregateList*)v, 1));
             Assert.Equal(new[] { "participant-000042", "山田 太郎", "free text answer, long" }, new[] { ag.ParticipantID, ag.DisplayName, ag.InputData });
             Assert.Equal(12u, ag.AnswerNumber);
 
             r = LowMemory.PutVector(v, 28, 2) + 28;
             LowMemory.PutStdString(r, "項目２");
             *(int*)(r + 24) = 2;
-            Assert.Equal(2u, Module1.GetLabelCount((std.vx*)v));
-            var label = new EnqueteAttributeLabel(Module1.GetLabelAt((std.vx*)v, 1));
+            Assert.Equal(2u, Module1.GetLabelCount((std.NativeEnqueteAttributeLabelList*)v));
+            var label = new EnqueteAttributeLabel(Module1.GetLabelAt((std.NativeEnqueteAttributeLabelList*)v, 1));
             Assert.Equal("項目２", label.Label);
             Assert.Equal(2, label.SortNumber);
 
             r = LowMemory.PutVector(v, 48, 3) + 96;
             LowMemory.PutStdString(r, "p-3");
             LowMemory.PutStdString(r + 24, "匿名参加者");
-            Assert.Equal(3u, Module1.GetUnansweredCount((std.wa*)v));
-            var un = new EnqueteAnswerUnanswered(Module1.GetUnansweredAt((std.wa*)v, 2));
+            Assert.Equal(3u, Module1.GetUnansweredCount((std.NativeEnqueteAnswerUnansweredList*)v));
+            var un = new EnqueteAnswerUnanswered(Module1.GetUnansweredAt((std.NativeEnqueteAnswerUnansweredList*)v, 2));
             Assert.Equal("p-3", un.ParticipantID);
             Assert.Equal("匿名参加者", un.DisplayName);
         }

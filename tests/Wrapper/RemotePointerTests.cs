@@ -14,7 +14,7 @@ namespace V5Lite.Tests.Wrapper
         private static V5RemotePointer Registered(string displayName)
         {
             byte* slot = LowMemory.Alloc(4);
-            var created = new V5RemotePointer((std.NativePointerHandle*)slot, (std.NativeBlock24*)LowMemory.StdString(displayName));
+            var created = new V5RemotePointer((std.NativePointerHandle*)slot, (std.NativeString*)LowMemory.StdString(displayName));
             var registered = (V5RemotePointer)GCHandle.FromIntPtr(new System.IntPtr(*(int*)slot)).Target;
             Assert.Same(created, registered);
             return registered;

@@ -19,7 +19,7 @@ namespace V5Lite.Tests.Wrapper
 
         public NoticeRecorder() : base(typeof(IV5ConferenceEventSinkCli))
         {
-            Module1.AllocHandle((msclr.wb*)((byte*)Sink + 4), null);
+            Module1.AllocHandle((msclr.ConferenceSinkHandle*)((byte*)Sink + 4), null);
             Module1.SetConferenceSink(Sink, (IV5ConferenceEventSinkCli)GetTransparentProxy());
             *(int*)((byte*)Sink + 8) = GCHandle.ToIntPtr(GCHandle.Alloc(new CliObjectBuilder())).ToInt32();
         }
@@ -95,7 +95,7 @@ namespace V5Lite.Tests.Wrapper
             size[0] = 1920; size[1] = 1080;
             foreach (string uri in new[] { "desk/1", "remote-desktop/room-42/screen-7" })
             {
-                Module1.RaiseSharingWindowPointingApproval(m_rec.Sink, (std.NativeBlock24*)LowMemory.StdString(uri), (V5Size_tag*)size);
+                Module1.RaiseSharingWindowPointingApproval(m_rec.Sink, (std.NativeString*)LowMemory.StdString(uri), (V5Size_tag*)size);
                 var info = (V5RemoteDesktopInfo)m_rec.Arg("OnSharingWindowPointingApproval");
                 Assert.Equal(uri, info.Uri);
                 Assert.Equal(1920, info.Size.width);

@@ -117,7 +117,7 @@ namespace Quabero
 
             // The title block starts at offset 24 and follows the 24-byte string rule: capacity of
             // at least 16 at its offset 20 means heap text, otherwise inline bytes.
-            std.NativeBlock24* title = (std.NativeBlock24*)((IntPtr)option + 24);
+            std.NativeString* title = (std.NativeString*)((IntPtr)option + 24);
             if (16u <= (uint)(*(int*)((IntPtr)title + 20)))
             {
                 pTemp = (sbyte*)(IntPtr)(*(int*)title);
@@ -131,7 +131,7 @@ namespace Quabero
             this.title = Utf8UnicodeConverter.ToUnicode(pTemp);
 
             // The sort key block starts at offset 48, right after the 24-byte title block.
-            std.NativeBlock24* key = (std.NativeBlock24*)((IntPtr)option + 48);
+            std.NativeString* key = (std.NativeString*)((IntPtr)option + 48);
             if (16u <= (uint)(*(int*)((IntPtr)key + 20)))
             {
                 pTemp = (sbyte*)(IntPtr)(*(int*)key);
@@ -144,7 +144,7 @@ namespace Quabero
 
             // The sort direction block starts at offset 72, so the option struct is laid out up to
             // offset 96.
-            std.NativeBlock24* type = (std.NativeBlock24*)((IntPtr)option + 72);
+            std.NativeString* type = (std.NativeString*)((IntPtr)option + 72);
             if (16u <= (uint)(*(int*)((IntPtr)type + 20)))
             {
                 pTemp = (sbyte*)(IntPtr)(*(int*)type);
@@ -192,13 +192,13 @@ namespace Quabero
         {
             // Layout: title block at 0, question block at 24, question type as a 32-bit integer at
             // 48.
-            std.NativeBlock24* pAxTitle = (std.NativeBlock24*)info;
+            std.NativeString* pAxTitle = (std.NativeString*)info;
             // A capacity of at least 16 at offset 20 selects the heap pointer; a smaller capacity
             // means the bytes are inline.
             sbyte* pTitle = (16u <= (uint)(*(int*)((IntPtr)pAxTitle + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxTitle) : (sbyte*)pAxTitle;
             this.Title = Utf8UnicodeConverter.ToUnicode(pTitle);
 
-            std.NativeBlock24* pAxQuestion = (std.NativeBlock24*)((IntPtr)info + 24);
+            std.NativeString* pAxQuestion = (std.NativeString*)((IntPtr)info + 24);
             sbyte* pQuestion = (16u <= (uint)(*(int*)((IntPtr)pAxQuestion + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxQuestion) : (sbyte*)pAxQuestion;
             this.Question = Utf8UnicodeConverter.ToUnicode(pQuestion);
 
@@ -239,7 +239,7 @@ namespace Quabero
         {
             // Layout: ID block at 0, ownership at 24, attribute count at 28, and an embedded info
             // struct at 32.
-            std.NativeBlock24* pAxEnqueteID   = (std.NativeBlock24*)enquete;
+            std.NativeString* pAxEnqueteID   = (std.NativeString*)enquete;
             sbyte* pEnqueteID = (16u <= (uint)(*(int*)((IntPtr)pAxEnqueteID + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxEnqueteID) : (sbyte*)pAxEnqueteID;
             this.EnqueteID = Utf8UnicodeConverter.ToUnicode(pEnqueteID);
 
@@ -280,16 +280,16 @@ namespace Quabero
         {
             // Three consecutive 24-byte string blocks at offsets 0, 24 and 48 for the ID, label
             // and sort values.
-            std.NativeBlock24* pAxID   = (std.NativeBlock24*)attr;
+            std.NativeString* pAxID   = (std.NativeString*)attr;
             sbyte* pAttrID = (16u <= (uint)(*(int*)((IntPtr)pAxID + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxID) : (sbyte*)pAxID;
             this.ID = Utf8UnicodeConverter.ToUnicode(pAttrID);
 
-            std.NativeBlock24* pAxLabel   = (std.NativeBlock24*)((IntPtr)attr + 24);
+            std.NativeString* pAxLabel   = (std.NativeString*)((IntPtr)attr + 24);
             sbyte* pAttrLabel = (16u <= (uint)(*(int*)((IntPtr)pAxLabel + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxLabel) : (sbyte*)pAxLabel;
             this.Label = Utf8UnicodeConverter.ToUnicode(pAttrLabel);
 
             // The sort value is kept as text and is not parsed into a number.
-            std.NativeBlock24* pAxSort     = (std.NativeBlock24*)((IntPtr)attr + 48);
+            std.NativeString* pAxSort     = (std.NativeString*)((IntPtr)attr + 48);
             sbyte* pAttrSort   = (16u <= (uint)(*(int*)((IntPtr)pAxSort + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxSort) : (sbyte*)pAxSort;
             this.Sort = Utf8UnicodeConverter.ToUnicode(pAttrSort);
         }
@@ -356,19 +356,19 @@ namespace Quabero
         {
             // Layout: participant ID at 0, display name at 24, answer number as text at 48, input
             // data at 72.
-            std.NativeBlock24* pAxParticipantID   = (std.NativeBlock24*)answer;
+            std.NativeString* pAxParticipantID   = (std.NativeString*)answer;
             sbyte* pParticipantID = (16u <= (uint)(*(int*)((IntPtr)pAxParticipantID + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxParticipantID) : (sbyte*)pAxParticipantID;
             this.ParticipantID = Utf8UnicodeConverter.ToUnicode(pParticipantID);
 
-            std.NativeBlock24* pAxDisplayName     = (std.NativeBlock24*)((IntPtr)answer + 24);
+            std.NativeString* pAxDisplayName     = (std.NativeString*)((IntPtr)answer + 24);
             sbyte* pDisplayName   = (16u <= (uint)(*(int*)((IntPtr)pAxDisplayName + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxDisplayName) : (sbyte*)pAxDisplayName;
             this.DisplayName = Utf8UnicodeConverter.ToUnicode(pDisplayName);
 
             // The answer number is stored as a string and converted in base 10 starting at index
             // 0; for example "12" gives 12.
-            this.AnswerNumber = (uint)Module1.StringToInt((std.NativeBlock24*)((IntPtr)answer + 48), 0, 10);
+            this.AnswerNumber = (uint)Module1.StringToInt((std.NativeString*)((IntPtr)answer + 48), 0, 10);
 
-            std.NativeBlock24* pAxInputData = (std.NativeBlock24*)((IntPtr)answer + 72);
+            std.NativeString* pAxInputData = (std.NativeString*)((IntPtr)answer + 72);
             sbyte* pInputData    = (16u <= (uint)(*(int*)((IntPtr)pAxInputData + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxInputData) : (sbyte*)pAxInputData;
             this.InputData = Utf8UnicodeConverter.ToUnicode(pInputData);
         }
@@ -399,11 +399,11 @@ namespace Quabero
         public unsafe EnqueteAnswerUnanswered(V5EnqueteAnswerUnanswered_tag* unAnswer)
         {
             // Two consecutive 24-byte string blocks: participant ID at 0 and display name at 24.
-            std.NativeBlock24* pAxParticipantID   = (std.NativeBlock24*)unAnswer;
+            std.NativeString* pAxParticipantID   = (std.NativeString*)unAnswer;
             sbyte* pParticipantID = (16u <= (uint)(*(int*)((IntPtr)pAxParticipantID + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxParticipantID) : (sbyte*)pAxParticipantID;
             this.ParticipantID = Utf8UnicodeConverter.ToUnicode(pParticipantID);
 
-            std.NativeBlock24* pAxDisplayName     = (std.NativeBlock24*)((IntPtr)unAnswer + 24);
+            std.NativeString* pAxDisplayName     = (std.NativeString*)((IntPtr)unAnswer + 24);
             sbyte* pDisplayName   = (16u <= (uint)(*(int*)((IntPtr)pAxDisplayName + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxDisplayName) : (sbyte*)pAxDisplayName;
             this.DisplayName = Utf8UnicodeConverter.ToUnicode(pDisplayName);
         }
@@ -434,7 +434,7 @@ namespace Quabero
         public unsafe EnqueteAttributeLabel(V5EnqueteAttributeLabel_tag* attrLagel)
         {
             // A label block at offset 0, then the sort number as a 32-bit integer at 24.
-            std.NativeBlock24* pAxLabel   = (std.NativeBlock24*)attrLagel;
+            std.NativeString* pAxLabel   = (std.NativeString*)attrLagel;
             sbyte* pLabel = (16u <= (uint)(*(int*)((IntPtr)pAxLabel + 20))) ? (sbyte*)(IntPtr)(*(int*)pAxLabel) : (sbyte*)pAxLabel;
             this.Label = Utf8UnicodeConverter.ToUnicode(pLabel);
 

@@ -135,10 +135,10 @@ namespace libv5liteWrapper
         {
             V5DeviceNameCli deviceNameCli = new V5DeviceNameCli();
 
-            // The name buffers sit inside the struct and are reinterpreted as NativeBlock24 so
+            // The name buffers sit inside the struct and are reinterpreted as NativeString so
             // GetCString can read them before UTF-8 decoding.
-            deviceNameCli.name = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)&deviceName->name));
-            deviceNameCli.phyDevName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)&deviceName->phyDevName));
+            deviceNameCli.name = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&deviceName->name));
+            deviceNameCli.phyDevName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&deviceName->phyDevName));
 
             return deviceNameCli;
         }
@@ -157,7 +157,7 @@ namespace libv5liteWrapper
             errInfoCli.code_deprecated = (V5ErrorCode_tag)errInfo->code;
             errInfoCli.category = (V5Component_tag)errInfo->category;
             errInfoCli.reason = (V5ErrorReason_tag)errInfo->reason;
-            errInfoCli.status = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)&errInfo->status));
+            errInfoCli.status = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&errInfo->status));
 
             return errInfoCli;
         }
@@ -173,27 +173,27 @@ namespace libv5liteWrapper
             // and make the array allocation throw OverflowException.
             int desktopNumber, i;
             NativeDesktopList* desktops = (NativeDesktopList*)&v5WindowsAndDesktops->desktops;
-            desktopNumber = (int)Module1.GetStdFdSize(desktops);
+            desktopNumber = (int)Module1.GetDesktopCount(desktops);
             V5WindowsAndDesktopsCli v5WindowsAndDesktopsCli = new V5WindowsAndDesktopsCli();
             V5DesktopCli[] windowsAndDesktopsCli = new V5DesktopCli[desktopNumber];
             int windowNumber, j;
 
             // windows
             NativeWindowList* windows = (NativeWindowList*)&v5WindowsAndDesktops->windows;
-            windowNumber = (int)Module1.GetStdFcSize(windows);
+            windowNumber = (int)Module1.GetWindowCount(windows);
             V5WindowCli[] v5WindowsCli = new V5WindowCli[windowNumber];
             // The output array is filled in native list order, so index j matches item j of the
             // native window list.
             for (j = 0; j < windowNumber; ++j)
             {
-                v5WindowsCli[j] = BuildV5Window(Module1.GetStdFcItem(windows, (uint)j));
+                v5WindowsCli[j] = BuildV5Window(Module1.GetWindowAt(windows, (uint)j));
             }
             v5WindowsAndDesktopsCli.windows = v5WindowsCli;
 
             // desktops
             for (i = 0; i < desktopNumber; ++i)
             {
-                windowsAndDesktopsCli[i] = BuildV5Desktop(Module1.GetStdFdItem(desktops, (uint)i));
+                windowsAndDesktopsCli[i] = BuildV5Desktop(Module1.GetDesktopAt(desktops, (uint)i));
             }
             v5WindowsAndDesktopsCli.desktops = windowsAndDesktopsCli;
 
@@ -245,7 +245,7 @@ namespace libv5liteWrapper
             // The id passes through int, so only its low 32 bits reach the IntPtr, sign-extended
             // on a 64-bit process.
             v5WindowCli.appWindowId = new IntPtr((int)v5Window->appWindowId);
-            v5WindowCli.appWindowAppName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)&v5Window->appWindowAppName));
+            v5WindowCli.appWindowAppName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&v5Window->appWindowAppName));
 
             return v5WindowCli;
         }
@@ -261,7 +261,7 @@ namespace libv5liteWrapper
             // These unsigned casts are unchecked: a native width of -1 would become 4294967295.
             // xPos and yPos keep their sign.
             v5DesktopCli.sysDesktopId = (uint)v5Desktop->sysDesktopId;
-            v5DesktopCli.sysDesktopName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)&v5Desktop->sysDesktopName));
+            v5DesktopCli.sysDesktopName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&v5Desktop->sysDesktopName));
             v5DesktopCli.sysDesktopRect.xPos = v5Desktop->sysDesktopRect.xPos;
             v5DesktopCli.sysDesktopRect.yPos = v5Desktop->sysDesktopRect.yPos;
             v5DesktopCli.sysDesktopRect.width = (uint)v5Desktop->sysDesktopRect.width;
@@ -290,9 +290,9 @@ namespace libv5liteWrapper
                 case 2: // number
                     return *(double*)storage;
                 case 3: // string
-                    return Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)*(uint*)storage));
+                    return Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)*(uint*)storage));
                 case 4: // array
-                    std.ck* array = (std.ck*)*(uint*)storage;
+                    std.NativeValueList* array = (std.NativeValueList*)*(uint*)storage;
                     uint count = Module1.GetCount(array);
                     var list = new System.Collections.Generic.List<object>((int)count);
                     for (uint i = 0; i < count; i++)
@@ -318,7 +318,7 @@ namespace libv5liteWrapper
             if (*((byte*)node + 13) != 0)
                 return;
             AddTreeNodes(dictionary, (TreeNode*)*(uint*)node);
-            dictionary[Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeBlock24*)((byte*)node + 16)))] = BuildV5AnyObject((picojson.value*)((byte*)node + 40));
+            dictionary[Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)((byte*)node + 16)))] = BuildV5AnyObject((picojson.value*)((byte*)node + 40));
             AddTreeNodes(dictionary, (TreeNode*)*(uint*)((byte*)node + 8));
         }
 

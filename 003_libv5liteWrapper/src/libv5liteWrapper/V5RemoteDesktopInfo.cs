@@ -22,7 +22,7 @@ namespace libv5liteWrapper
         /// </summary>
         /// <param name="uri">URI</param>
         /// <param name="info">描画サイズ</param>
-        public unsafe V5RemoteDesktopInfo(std.NativeBlock24* uri, V5Size_tag* info)
+        public unsafe V5RemoteDesktopInfo(std.NativeString* uri, V5Size_tag* info)
         {
             sbyte* pTemp;
 

@@ -60,7 +60,7 @@ namespace libv5liteWrapper
         /// </summary>
         /// <param name="pointer">milevex::V5RemotePointerのポインタ</param>
         /// <param name="displayName">表示名</param>
-        public unsafe V5RemotePointer(std.NativePointerHandle* pointer, std.NativeBlock24* displayName)
+        public unsafe V5RemotePointer(std.NativePointerHandle* pointer, std.NativeString* displayName)
         {
             sbyte* pTemp;
 

@@ -3,21 +3,21 @@ namespace std
 	[System.Runtime.CompilerServices.NativeCppClass]
 	[System.Runtime.CompilerServices.UnsafeValueType]
 	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 24)]
-	public struct NativeBlock24
+	public struct NativeString
 	{
 		/// <summary>
-		/// Copy-construct and destroy hooks for a 24-byte opaque native value. Both forward
+		/// Copy-construct and destroy hooks for a 24-byte native std::string. Both forward
 		/// directly to native code.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName]
-		public static unsafe void CopyConstruct(NativeBlock24* value0, NativeBlock24* value1)
+		public static unsafe void CopyConstruct(NativeString* value0, NativeString* value1)
 		{
-			NativeMethods.CopyConstructBlock24(value0, value1);
+			NativeMethods.CopyConstructString(value0, value1);
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public static unsafe void Destroy(NativeBlock24* value0)
+		public static unsafe void Destroy(NativeString* value0)
 		{
-			NativeMethods.DestroyBlock24(value0);
+			NativeMethods.DestroyString(value0);
 		}
 	}
 	[System.Runtime.CompilerServices.NativeCppClass]
