@@ -28,7 +28,7 @@ namespace libv5liteWrapper
 			target = new BitArray(32);
 
 			m_unmanaged = new NativeCopyHolder(unmanaged);
-		listen( this, unmanaged );
+			listen( this, unmanaged );
 		}
 		/// <summary>
 		/// Builds a complete new 32-bit array and only then swaps the volatile reference, so
@@ -40,24 +40,24 @@ namespace libv5liteWrapper
 			uint idx;
 			
 			BitArray state;
-		ChangeEventHandler  handler;
-state = new BitArray(32);
+			ChangeEventHandler handler;
+			state = new BitArray(32);
 
-			var cpa = NativeMethods.GetBitSet(unmanaged);
+			var bits = NativeMethods.GetBitSet(unmanaged);
 			idx = 0;
-			if( idx < NativeMethods.GetBitCount( cpa ) ) {
+			if( idx < NativeMethods.GetBitCount( bits ) ) {
 				do {
-					state.Set((int)idx, NativeMethods.GetBit(cpa,idx));
+					state.Set((int)idx, NativeMethods.GetBit(bits,idx));
 					++idx;
-				} while( idx < NativeMethods.GetBitCount( cpa ) );
+				} while( idx < NativeMethods.GetBitCount( bits ) );
 			}
 
 			target = state;
 			
-		// The handler is copied to a local first, so a concurrent unsubscribe cannot leave it null
-		// between the check and the call.
-		handler = OnChange;
-		if (handler != null) { handler(this); };
+			// The handler is copied to a local first, so a concurrent unsubscribe cannot leave it null
+			// between the check and the call.
+			handler = OnChange;
+			if (handler != null) { handler(this); }
 		}
 
 	}

@@ -44,7 +44,7 @@ namespace libv5liteWrapper
             m_cliObjectBuilder = new CliObjectBuilder();
         }
 
-        private void dba()
+        private void ReleaseMembers()
         {
             // The client is reset before the converter and builder are released.
             client.reset();
@@ -90,13 +90,13 @@ namespace libv5liteWrapper
                 {
                     try
                     {
-                        dba();
+                        ReleaseMembers();
                     }
                     finally
                     {
                         // Each nested finally runs its release even if an earlier step throws. The
                         // order is device, chat, then conference sink, and the client handle goes
-                        // last because dba still calls reset on it.
+                        // last because ReleaseMembers still calls reset on it.
                         try
                         {
                             m_v5DeviceEventSink.Dispose();

@@ -14,19 +14,17 @@ namespace privetia
 
         public unsafe NativeBuffer(std.NativeSessionPointer* sp)
         {
-            std.NativeSessionPointer* created = default(std.NativeSessionPointer*);
             // If the 8-byte allocation returns null, the field stays null and both release paths
             // skip the native calls.
-            std.NativeSessionPointer* pmf = (std.NativeSessionPointer*)Module1.@new(8);
-            if (pmf != null)
+            std.NativeSessionPointer* holder = (std.NativeSessionPointer*)Module1.@new(8);
+            if (holder != null)
             {
-                created = Module1.CopyConstructSessionPointer(pmf, sp);
+                sptr = Module1.CopyConstructSessionPointer(holder, sp);
             }
             else
             {
-                created = null;
+                sptr = null;
             }
-            sptr = created;
         }
 
         unsafe void ReleaseOnDispose()

@@ -13,16 +13,11 @@ namespace privetia
 		/// </summary>
 		public unsafe NativeCopyHolder( std.NativeBuffer* sp )
 		{
-			std.NativeBuffer* p;
-			std.NativeBuffer* @return;
-			{
-				p = (std.NativeBuffer*) NativeMethods.@new(8u);
-				if (p != null)
-					@return = NativeMethods.CopyConstructBuffer(p,sp);
-				else
-					@return = null;
-			}
-			sptr = @return;
+			std.NativeBuffer* p = (std.NativeBuffer*) NativeMethods.@new(8u);
+			if (p != null)
+				sptr = NativeMethods.CopyConstructBuffer(p,sp);
+			else
+				sptr = null;
 		}
 		/// <summary>
 		/// Destroys the native copy before freeing its memory, then clears sptr so that a second
@@ -30,19 +25,19 @@ namespace privetia
 		/// </summary>
 		private unsafe void DisposeNative()
 		{
-			std.NativeBuffer* p9 = sptr;
-			if (p9 != null) {
-				NativeMethods.DestroyBuffer( p9 );
-				NativeMethods.delete((void*)p9);
+			std.NativeBuffer* p = sptr;
+			if (p != null) {
+				NativeMethods.DestroyBuffer( p );
+				NativeMethods.delete(p);
 			}
 			sptr = null;
 		}
 		private unsafe void FinalizeNative()
 		{
-			std.NativeBuffer* p7 = sptr;
-			if (p7 != null) {
-				NativeMethods.DestroyBuffer( p7 );
-				NativeMethods.delete((void*)p7);
+			std.NativeBuffer* p = sptr;
+			if (p != null) {
+				NativeMethods.DestroyBuffer( p );
+				NativeMethods.delete(p);
 			}
 			sptr = null;
 			

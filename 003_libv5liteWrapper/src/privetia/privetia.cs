@@ -13,20 +13,17 @@ namespace privetia
       unsafe private std.NativeV5Client* sptr;
       unsafe public V5ClientHandle ( void* reserved )
       {
-         std.NativeV5Client* temp_0;
          // If the native allocation returns null, the holder is left null and every later release
          // skips the native teardown.
-         std.NativeV5Client* temp_1 = (std.NativeV5Client*) 
-         Module1.@new ( 8u );
-         if ( temp_1 != null )
+         std.NativeV5Client* holder = (std.NativeV5Client*) Module1.@new ( 8u );
+         if ( holder != null )
          {
-            temp_0 = Module1.ConstructClientHolder ( temp_1 );
+            sptr = Module1.ConstructClientHolder ( holder );
          }
          else
          {
-            temp_0 = null;
+            sptr = null;
          }
-         sptr = temp_0;
       }
       unsafe public V5ClientHandle () : this ( null )
       {
@@ -119,18 +116,15 @@ namespace privetia
       unsafe private std.NativeConferenceSink* sptr;
       unsafe public ConferenceEventHandle ( void* reserved )
       {
-         std.NativeConferenceSink* temp_0;
-         std.NativeConferenceSink* temp_1 = (std.NativeConferenceSink*) 
-         Module1.@new ( 8u );
-         if ( temp_1 != null )
+         std.NativeConferenceSink* holder = (std.NativeConferenceSink*) Module1.@new ( 8u );
+         if ( holder != null )
          {
-            temp_0 = Module1.ConstructConferenceSinkHolder ( temp_1 );
+            sptr = Module1.ConstructConferenceSinkHolder ( holder );
          }
          else
          {
-            temp_0 = null;
+            sptr = null;
          }
-         sptr = temp_0;
       }
       unsafe public ConferenceEventHandle () : this ( null )
       {
@@ -205,18 +199,15 @@ namespace privetia
       unsafe private std.NativeChatSink* sptr;
       unsafe public ChatEventHandle ( void* reserved )
       {
-         std.NativeChatSink* temp_0;
-         std.NativeChatSink* temp_1 = (std.NativeChatSink*) 
-         Module1.@new ( 8u );
-         if ( temp_1 != null )
+         std.NativeChatSink* holder = (std.NativeChatSink*) Module1.@new ( 8u );
+         if ( holder != null )
          {
-            temp_0 = Module1.ConstructChatSinkHolder ( temp_1 );
+            sptr = Module1.ConstructChatSinkHolder ( holder );
          }
          else
          {
-            temp_0 = null;
+            sptr = null;
          }
-         sptr = temp_0;
       }
       unsafe public ChatEventHandle () : this ( null )
       {
@@ -289,18 +280,15 @@ namespace privetia
       unsafe private std.NativeDeviceSink* sptr;
       unsafe public DeviceEventHandle ( void* reserved )
       {
-         std.NativeDeviceSink* temp_0;
-         std.NativeDeviceSink* temp_1 = (std.NativeDeviceSink*) 
-         Module1.@new ( 8u );
-         if ( temp_1 != null )
+         std.NativeDeviceSink* holder = (std.NativeDeviceSink*) Module1.@new ( 8u );
+         if ( holder != null )
          {
-            temp_0 = Module1.ConstructDeviceSinkHolder ( temp_1 );
+            sptr = Module1.ConstructDeviceSinkHolder ( holder );
          }
          else
          {
-            temp_0 = null;
+            sptr = null;
          }
-         sptr = temp_0;
       }
       unsafe public DeviceEventHandle () : this ( null )
       {

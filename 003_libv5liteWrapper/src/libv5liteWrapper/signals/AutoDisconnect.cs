@@ -42,14 +42,14 @@ namespace libv5liteWrapper.signals
             if (disposing)
             {
                 // マネージ リソースの破棄
-                boost.signals2.connection* pt1 = p;
-                if (pt1 != null)
+                boost.signals2.connection* connection = p;
+                if (connection != null)
                 {
                     // The order matters: disconnect first so the slot stops firing, then run the
                     // destructor, then free the memory.
-                    Module1.DisconnectSignals2Connection(pt1);
-                    Module1.DestroySignals2Connection(pt1);
-                    Module1.delete((void*)pt1);
+                    Module1.DisconnectSignals2Connection(connection);
+                    Module1.DestroySignals2Connection(connection);
+                    Module1.delete(connection);
                     // Clearing p makes a second Dispose a no-op instead of freeing the same block
                     // twice.
                     p = null;
@@ -58,12 +58,12 @@ namespace libv5liteWrapper.signals
             else
             {
                 // アンマネージ リソースの破棄
-                boost.signals2.connection* pt1 = p;
-                if (pt1 != null)
+                boost.signals2.connection* connection = p;
+                if (connection != null)
                 {
-                    Module1.DisconnectSignals2Connection(pt1);
-                    Module1.DestroySignals2Connection(pt1);
-                    Module1.delete((void*)pt1);
+                    Module1.DisconnectSignals2Connection(connection);
+                    Module1.DestroySignals2Connection(connection);
+                    Module1.delete(connection);
                     p = null;
                 }
             }
