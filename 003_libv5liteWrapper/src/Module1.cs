@@ -13,9 +13,8 @@ internal partial class Module1
         *(int*)((byte*)i + 16) = 0;
         *(int*)((byte*)i + 20) = 0;
         TidyString(i, false, 0);
-        // 4294967295 is uint.MaxValue and is passed as the length, meaning copy to the end of the
-        // source.
-        AssignString(i, _Right, 0, 4294967295);
+        // uint.MaxValue is passed as the length, meaning copy to the end of the source.
+        AssignString(i, _Right, 0, uint.MaxValue);
         return i;
     }
 

@@ -30,11 +30,11 @@ public class V5StatisticsConnectivityCli
 	/// </summary>
 	internal unsafe V5StatisticsConnectivityCli( V5StatisticsConnectivity_tag* src )
 	{
-		serverAddress	= Utf8UnicodeConverter.ToUnicode(((sbyte*)(src + 0)));
+		serverAddress	= Utf8UnicodeConverter.ToUnicode((sbyte*)src);
 		serverPort	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 192)));
 		// A native bool is one byte, and any nonzero value counts as true. This is why vmIdentity
 		// can start at the unaligned offset 201.
-		serverSecured	= ((byte)(*((byte*)src + 200)) != 0);
+		serverSecured	= (*((byte*)src + 200) != 0);
 		vmIdentity	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 201)));
 		userName	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 265)));
 		portalAddress	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 455)));
@@ -42,7 +42,7 @@ public class V5StatisticsConnectivityCli
 		locationTag	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 839)));
 		vidyoProxyAddress	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 879)));
 		vidyoProxyPort	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 1007)));
-		guestLogin	= ((byte)(*((byte*)src + 1015)) != 0);
+		guestLogin	= (*((byte*)src + 1015) != 0);
 		clientExternalIPAddress	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 1016)));
 		// The int is reinterpreted as uint bit for bit, so a negative native value becomes a large
 		// unsigned one. The same cast is used for every uint field below.
@@ -63,9 +63,7 @@ public class V5StatisticsSessionDisplayInfoCli
 	
 	internal unsafe V5StatisticsSessionDisplayInfoCli( V5StatisticsSessionDisplayInfo_tag* src )
 	{
-		// src + 0 adds zero elements and so leaves the pointer unchanged. It reads the first 4
-		// bytes of the struct.
-		sessionDisplayContext	= (uint)(*((int*)(src + 0)));
+		sessionDisplayContext	= (uint)(*((int*)src));
 		sessionDisplayText	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 4)));
 	}
 	static unsafe string ToUnicode( sbyte* utf8 )
@@ -83,7 +81,7 @@ public class V5StatisticsMediaInfoCli
 	
 	internal unsafe V5StatisticsMediaInfoCli( V5StatisticsMediaInfo_tag* src )
 	{
-		numIFrames	= (uint)(*((int*)(src + 0)));
+		numIFrames	= (uint)(*((int*)src));
 		numFirs	= (uint)(*((int*)((byte*)src + 4)));
 		numNacks	= (uint)(*((int*)((byte*)src + 8)));
 		mediaRTT	= (uint)(*((int*)((byte*)src + 12)));
@@ -162,7 +160,7 @@ public class V5StatisticsRateShaperInfoCli
 	
 	internal unsafe V5StatisticsRateShaperInfoCli( V5StatisticsRateShaperInfo_tag* src )
 	{
-		delayVideoPriorytyNormal	= (uint)(*((int*)(src + 0)));
+		delayVideoPriorytyNormal	= (uint)(*((int*)src));
 		numPacketsVideoPriorytyNormal	= (uint)(*((int*)((byte*)src + 4)));
 		numFramesVideoPriorytyNormal	= (uint)(*((int*)((byte*)src + 8)));
 		numDroppedVideoPriorytyNormal	= (uint)(*((int*)((byte*)src + 12)));
@@ -189,7 +187,7 @@ public class V5StatisticsFrameRateInfoCli
 	
 	internal unsafe V5StatisticsFrameRateInfoCli( V5StatisticsFrameRateInfo_tag* src )
 	{
-		captureFrameRate	= (uint)(*((int*)(src + 0)));
+		captureFrameRate	= (uint)(*((int*)src));
 		encodeFrameRate	= (uint)(*((int*)((byte*)src + 4)));
 		sendFrameRate	= (uint)(*((int*)((byte*)src + 8)));
 	}
@@ -204,7 +202,7 @@ public class V5VRectCli
 	
 	internal unsafe V5VRectCli( V5VRect_tag* src )
 	{
-		xPos	= *((int*)(src + 0));
+		xPos	= *((int*)src);
 		yPos	= *((int*)((byte*)src + 4));
 		width	= (uint)(*((int*)((byte*)src + 8)));
 		height	= (uint)(*((int*)((byte*)src + 12)));
@@ -227,7 +225,7 @@ public class V5StatisticsParticipantDataCli
 	internal unsafe V5StatisticsParticipantDataCli( V5StatisticsParticipantData_tag* src )
 	{
 		// uri is a 257-byte slot at offset 0, and name a 128-byte slot at offset 257.
-		uri	= Utf8UnicodeConverter.ToUnicode(((sbyte*)(src + 0)));
+		uri	= Utf8UnicodeConverter.ToUnicode((sbyte*)src);
 		name	= Utf8UnicodeConverter.ToUnicode(((sbyte*)((byte*)src + 257)));
 		// The 16-byte rect at 388 is converted through V5VRectCli, and the counters follow it from
 		// offset 404.

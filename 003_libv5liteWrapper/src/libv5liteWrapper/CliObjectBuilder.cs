@@ -135,10 +135,10 @@ namespace libv5liteWrapper
         {
             V5DeviceNameCli deviceNameCli = new V5DeviceNameCli();
 
-            // The name buffers sit inside the struct and are reinterpreted as NativeString so
-            // GetCString can read them before UTF-8 decoding.
-            deviceNameCli.name = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&deviceName->name));
-            deviceNameCli.phyDevName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&deviceName->phyDevName));
+            // The name buffers sit inside the struct, and GetCString reads them before UTF-8
+            // decoding.
+            deviceNameCli.name = Utf8UnicodeConverter.ToUnicode(Module1.GetCString(&deviceName->name));
+            deviceNameCli.phyDevName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString(&deviceName->phyDevName));
 
             return deviceNameCli;
         }
@@ -157,7 +157,7 @@ namespace libv5liteWrapper
             errInfoCli.code_deprecated = (V5ErrorCode_tag)errInfo->code;
             errInfoCli.category = (V5Component_tag)errInfo->category;
             errInfoCli.reason = (V5ErrorReason_tag)errInfo->reason;
-            errInfoCli.status = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&errInfo->status));
+            errInfoCli.status = Utf8UnicodeConverter.ToUnicode(Module1.GetCString(&errInfo->status));
 
             return errInfoCli;
         }
@@ -172,14 +172,14 @@ namespace libv5liteWrapper
             // Native list sizes are narrowed to int. A size above int.MaxValue would turn negative
             // and make the array allocation throw OverflowException.
             int desktopNumber, i;
-            NativeDesktopList* desktops = (NativeDesktopList*)&v5WindowsAndDesktops->desktops;
+            NativeDesktopList* desktops = &v5WindowsAndDesktops->desktops;
             desktopNumber = (int)Module1.GetDesktopCount(desktops);
             V5WindowsAndDesktopsCli v5WindowsAndDesktopsCli = new V5WindowsAndDesktopsCli();
             V5DesktopCli[] windowsAndDesktopsCli = new V5DesktopCli[desktopNumber];
             int windowNumber, j;
 
             // windows
-            NativeWindowList* windows = (NativeWindowList*)&v5WindowsAndDesktops->windows;
+            NativeWindowList* windows = &v5WindowsAndDesktops->windows;
             windowNumber = (int)Module1.GetWindowCount(windows);
             V5WindowCli[] v5WindowsCli = new V5WindowCli[windowNumber];
             // The output array is filled in native list order, so index j matches item j of the
@@ -245,7 +245,7 @@ namespace libv5liteWrapper
             // The id passes through int, so only its low 32 bits reach the IntPtr, sign-extended
             // on a 64-bit process.
             v5WindowCli.appWindowId = new IntPtr((int)v5Window->appWindowId);
-            v5WindowCli.appWindowAppName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&v5Window->appWindowAppName));
+            v5WindowCli.appWindowAppName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString(&v5Window->appWindowAppName));
 
             return v5WindowCli;
         }
@@ -261,7 +261,7 @@ namespace libv5liteWrapper
             // These unsigned casts are unchecked: a native width of -1 would become 4294967295.
             // xPos and yPos keep their sign.
             v5DesktopCli.sysDesktopId = (uint)v5Desktop->sysDesktopId;
-            v5DesktopCli.sysDesktopName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString((NativeString*)&v5Desktop->sysDesktopName));
+            v5DesktopCli.sysDesktopName = Utf8UnicodeConverter.ToUnicode(Module1.GetCString(&v5Desktop->sysDesktopName));
             v5DesktopCli.sysDesktopRect.xPos = v5Desktop->sysDesktopRect.xPos;
             v5DesktopCli.sysDesktopRect.yPos = v5Desktop->sysDesktopRect.yPos;
             v5DesktopCli.sysDesktopRect.width = (uint)v5Desktop->sysDesktopRect.width;
