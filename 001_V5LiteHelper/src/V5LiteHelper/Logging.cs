@@ -79,18 +79,18 @@ namespace V5LiteHelper
                 StreamReader reader = new StreamReader(path, Encoding.Default);
                 while (reader.Peek() >= 0)
                 {
-                    string str2 = reader.ReadLine();
-                    str2 = str2.Trim();
-                    if (!str2.StartsWith("//"))
+                    string line = reader.ReadLine();
+                    line = line.Trim();
+                    if (!line.StartsWith("//"))
                     {
                         // Splitting on every '=' means a value that itself contains '=' keeps only
                         // the part before the second '='.
-                        string[] strArray = str2.Split(new char[] { '=' });
-                        if ((strArray[0] != "") && (strArray.Length > 1) && (strArray[1] != ""))
+                        string[] keyValue = line.Split(new char[] { '=' });
+                        if ((keyValue[0] != "") && (keyValue.Length > 1) && (keyValue[1] != ""))
                         {
                             // Add throws on a repeated key, so each key may appear only once in
                             // the file.
-                            this.logSettings.Add(strArray[0].Trim(), strArray[1].Trim());
+                            this.logSettings.Add(keyValue[0].Trim(), keyValue[1].Trim());
                         }
                     }
                 }
@@ -110,7 +110,7 @@ namespace V5LiteHelper
                 }
                 catch (Exception)
                 {
-                    this.Log(Level.ERROR, "Can't write in {0}", new object[] { this.logFilePath });
+                    this.Log(Level.ERROR, "Can't write in {0}", this.logFilePath);
                 }
             }
             // This also covers the case where no LOG_FILE_DIR was given, because an empty path
@@ -159,50 +159,50 @@ namespace V5LiteHelper
         {
             if (level >= this.debugLevel)
             {
-                string str = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff ");
+                string line = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff ");
                 switch (level)
                 {
                     case Level.DEBUG:
-                        str = str + "[D] ";
+                        line = line + "[D] ";
                         break;
 
                     case Level.INFO:
-                        str = str + "[I] ";
+                        line = line + "[I] ";
                         break;
 
                     case Level.WARNING:
-                        str = str + "[W] ";
+                        line = line + "[W] ";
                         break;
 
                     case Level.ERROR:
-                        str = str + "[E] ";
+                        line = line + "[E] ";
                         break;
                 }
-                str = str + string.Format("{0} ", Process.GetCurrentProcess().Id);
-                str = str + string.Format("{0} ", Thread.CurrentThread.ManagedThreadId);
+                line = line + string.Format("{0} ", Process.GetCurrentProcess().Id);
+                line = line + string.Format("{0} ", Thread.CurrentThread.ManagedThreadId);
                 // Without arguments the format string is written as is, so literal braces in it do
                 // not need escaping.
                 if (param.Length > 0)
                 {
                     try
                     {
-                        str = str + string.Format(format, param);
+                        line = line + string.Format(format, param);
                     }
                     catch (FormatException)
                     {
                         // A bad format keeps the raw template, marked, instead of losing the line.
-                        str = str + format + "[Invalid Log Format]";
+                        line = line + format + "[Invalid Log Format]";
                     }
                 }
                 else
                 {
-                    str = str + format;
+                    line = line + format;
                 }
-                str = str + "\n";
+                line = line + "\n";
                 // Only the enqueue is locked; the formatting above runs without holding the lock.
                 lock (this.logBuff)
                 {
-                    this.logBuff.Enqueue(str);
+                    this.logBuff.Enqueue(line);
                 }
             }
         }
@@ -221,17 +221,17 @@ namespace V5LiteHelper
 
         private void OutputLog()
         {
-            string str = "";
+            string lines = "";
             // Drains the whole queue under the lock, then writes outside it so callers are not
             // blocked by file I/O.
             lock (this.logBuff)
             {
                 while (this.logBuff.Count > 0)
                 {
-                    str = str + ((string) this.logBuff.Dequeue());
+                    lines = lines + ((string) this.logBuff.Dequeue());
                 }
             }
-            if (str != "")
+            if (lines != "")
             {
                 if (!File.Exists(this.logFilePath))
                 {
@@ -240,15 +240,15 @@ namespace V5LiteHelper
                 FileInfo info = new FileInfo(this.logFilePath);
                 // rotateFileSize is in KB: the default 500 rotates once the file exceeds 512000
                 // bytes, checked before each append.
-                if (info.Length > (this.rotateFileSize * 0x400))
+                if (info.Length > (this.rotateFileSize * 1024))
                 {
                     this.RotateLogFiles();
                 }
                 // Appends in Shift_JIS, so characters outside that encoding are not kept as
                 // written.
-                StreamWriter writer2 = new StreamWriter(this.logFilePath, true, Encoding.GetEncoding("Shift_JIS"));
-                writer2.Write(str);
-                writer2.Close();
+                StreamWriter writer = new StreamWriter(this.logFilePath, true, Encoding.GetEncoding("Shift_JIS"));
+                writer.Write(lines);
+                writer.Close();
             }
         }
 
@@ -258,15 +258,15 @@ namespace V5LiteHelper
         /// </summary>
         private void RotateLogFiles()
         {
-            string str = this.logFilePath.Substring(0, this.logFilePath.LastIndexOf('\\') + 1);
+            string directory = this.logFilePath.Substring(0, this.logFilePath.LastIndexOf('\\') + 1);
             // Assumes the path has a '.' after the last backslash; the base name and extension are
             // split there.
-            string str2 = this.logFilePath.Substring(this.logFilePath.LastIndexOf('\\') + 1, (this.logFilePath.LastIndexOf('.') - this.logFilePath.LastIndexOf('\\')) - 1);
-            string str3 = this.logFilePath.Substring(this.logFilePath.LastIndexOf('.'), this.logFilePath.Length - this.logFilePath.LastIndexOf('.'));
+            string baseName = this.logFilePath.Substring(this.logFilePath.LastIndexOf('\\') + 1, (this.logFilePath.LastIndexOf('.') - this.logFilePath.LastIndexOf('\\')) - 1);
+            string extension = this.logFilePath.Substring(this.logFilePath.LastIndexOf('.'), this.logFilePath.Length - this.logFilePath.LastIndexOf('.'));
             // Goes from highest to lowest so each move targets a name already freed.
             for (int i = this.rotateFileCount; i > 0; i--)
             {
-                string path = str + str2 + "-" + i + str3;
+                string path = directory + baseName + "-" + i + extension;
                 if (File.Exists(path))
                 {
                     if (i == this.rotateFileCount)
@@ -275,12 +275,12 @@ namespace V5LiteHelper
                     }
                     else
                     {
-                        string destFileName = str + str2 + "-" + (i + 1) + str3;
+                        string destFileName = directory + baseName + "-" + (i + 1) + extension;
                         File.Move(path, destFileName);
                     }
                 }
             }
-            File.Move(this.logFilePath, str + str2 + "-" + 1 + str3);
+            File.Move(this.logFilePath, directory + baseName + "-" + 1 + extension);
         }
 
         private void SetLibLogDir(string path)
