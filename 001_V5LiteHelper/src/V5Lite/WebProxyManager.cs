@@ -1,10 +1,8 @@
 using System;
-using System.Linq;
 
 using V5LiteHelper;
 using V5Lite.Util;
 using System.Text;
-using V5Lite;
 
 namespace V5Lite
 {
@@ -45,8 +43,8 @@ namespace V5Lite
                 Cipher cipher = new Cipher();
                 // The stored password is decrypted with the same entropy string that was used to
                 // protect it. The bytes are then read as UTF-16.
-                byte[] encyptedPasswrod = cipher.Unprotect(m_persistenceManager.GetProxyPassword(), "ENTROPY_PLACEHOLDER");
-                passwordAuthUserPW = Encoding.Unicode.GetString(encyptedPasswrod);
+                byte[] passwordBytes = cipher.Unprotect(m_persistenceManager.GetProxyPassword(), "ENTROPY_PLACEHOLDER");
+                passwordAuthUserPW = Encoding.Unicode.GetString(passwordBytes);
             }
 
             // The authentication flag is read again here instead of reusing the local value.
@@ -87,7 +85,7 @@ namespace V5Lite
             }
 
             /// <summary>
-            /// WyProxy-Clientのコマンド引数のうちProxy設定部分を返す
+            /// wyUpdateのコマンド引数のうちProxy設定部分を返す
             /// </summary>
             public string GetProxyCommandArgument()
             {
@@ -131,7 +129,7 @@ namespace V5Lite
                     retStrproxyPw = String.Format("-proxyp:\"{0}\"", EscapeQuoted(m_password));
                 }
 
-                // prox-client起動時の引数を返す。
+                // wyUpdate起動時の引数を返す。
                 // 起動時引数として、-proxy:"http://host:port/" -proxyu:user -proxyp:password
                 string retStr = String.Format("{0} {1}", retStrUrl, retStrProxyUser);
 

@@ -31,7 +31,7 @@ namespace V5LiteHelper
                         .GetCustomAttributes(
                             typeof(System.Runtime.InteropServices.GuidAttribute),
                             false).GetValue(0);
-                return guidAttribute.Value.ToString();
+                return guidAttribute.Value;
             }
         }
 

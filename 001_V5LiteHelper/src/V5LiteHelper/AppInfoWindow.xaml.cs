@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Forms;
 using System.Windows.Media;
-using fds = V5LiteHelper.Properties.Resources;
 
 namespace V5LiteHelper
 {
@@ -44,7 +43,7 @@ namespace V5LiteHelper
 		{
 			get
 			{
-				return fds.LABEL_V5_LITE;
+				return Properties.Resources.LABEL_V5_LITE;
 			}
 		}
 
@@ -54,7 +53,7 @@ namespace V5LiteHelper
 			{
 				var info = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
 
-				return fds.LABEL_VERSION + " " + info.FileVersion;
+				return Properties.Resources.LABEL_VERSION + " " + info.FileVersion;
 			}
 		}
 

@@ -37,17 +37,17 @@ namespace V5LiteHelper
             InitializeComponent();
         }
         
-        private Action _action;
+        private Action m_clickableAreaClicked;
         public event Action ClickableAreaClicked
         {
-            add { _action += value; }
-            remove { _action -= value; }
+            add { m_clickableAreaClicked += value; }
+            remove { m_clickableAreaClicked -= value; }
         }
         
         private void ClickableArea_OnClick(object sender, EventArgs e)
         {
             // With no subscribers this does nothing.
-            _action?.Invoke();
+            m_clickableAreaClicked?.Invoke();
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

@@ -80,7 +80,6 @@ namespace V5LiteHelper.Preferences
                 RaisePropertyChanged( "IsVideoQualityEnabled" );
                 RaisePropertyChanged( "IsSendBandWidthEnabled" );
                 RaisePropertyChanged( "IsReceiveBandWidthEnabled" );
-                return;
             }
         }
 

@@ -142,7 +142,7 @@ namespace V5LiteHelper.Preferences
             m_networkPreference.Load();
             this.InitializeProperties();
             m_applyNetworkPreferenceCommand =
-                new DelegateCommand(new Action<object>(this.ApplyNetworkPreference));
+                new DelegateCommand(this.ApplyNetworkPreference);
         }
 
         /// <summary>

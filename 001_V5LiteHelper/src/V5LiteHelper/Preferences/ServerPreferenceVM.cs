@@ -55,9 +55,9 @@ namespace V5LiteHelper.Preferences
             m_serverPreference.Load();
             ServerURL = m_serverPreference.ServerURL;
             m_applyServerURLCommand =
-                new DelegateCommand(new Action<object>(this.ApplyServerURL));
+                new DelegateCommand(this.ApplyServerURL);
             m_resetServerURLCommand =
-                new DelegateCommand(new Action<object>(this.ResetServerURL));
+                new DelegateCommand(this.ResetServerURL);
         }
 
         private void ApplyServerURL(object sender)

@@ -62,8 +62,7 @@ namespace V5LiteHelper.Preferences
         /// </summary>
         public static VideoQualityItem GetVideoQualityItem(VideoQualityValues quality)
         {
-            VideoQualityItem videoQualityItem = Best;
-            return (qualityToItem.ContainsKey(quality)) ? qualityToItem[quality] : videoQualityItem;
+            return (qualityToItem.ContainsKey(quality)) ? qualityToItem[quality] : Best;
         }
     }
 }
