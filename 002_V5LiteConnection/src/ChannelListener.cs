@@ -226,7 +226,7 @@ namespace V5LiteConnection
         }
 
         /// <summary>
-        /// Onラーイベント発火
+        /// OnErrorイベント発火
         /// </summary>
         /// <param name="e">エラー時の例外オブジェクト</param>
         private void RaiseOnErrorEvent(Exception e)

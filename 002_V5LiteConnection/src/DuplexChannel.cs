@@ -140,7 +140,7 @@ namespace V5LiteConnection
         }
 
         /// <summary>
-        /// IRequestChannel操作,开始发送Request.
+        /// IDuplexSessionChannel操作,开始发送Request.
         /// </summary>
         /// <param name="sendTimeout"></param>
         /// <param name="messageBody"></param>
@@ -169,7 +169,7 @@ namespace V5LiteConnection
         }
 
         /// <summary>
-        /// IRequestChannel操作,开始接收Response.
+        /// IDuplexSessionChannel操作,开始接收Response.
         /// </summary>
         public void BeginReceive()
         {

@@ -545,7 +545,7 @@ namespace V5LiteConnection
         }
 
         /// <summary>
-        /// リスナーのクローズタイムアウト時により叫び出されるイベントハンドラ
+        /// リスナーのクローズタイムアウト時に呼び出されるイベントハンドラ
         /// </summary>
         private void OnListenerCloseTimeout()
         {

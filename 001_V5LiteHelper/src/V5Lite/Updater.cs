@@ -30,7 +30,7 @@ namespace V5Lite
         /// Supplies the server URL and proxy settings read each time an update check or update
         /// starts.
         /// </summary>
-        private PersistenceManager m_persistenceManager; //物理マネージャ
+        private PersistenceManager m_persistenceManager; //永続化マネージャ
 
         // アップデート定期チェック用のタイマ
         private System.Threading.Timer m_timer;
