@@ -31,79 +31,79 @@ internal partial class Module1
         // The sink's handle slot lives 4 bytes into the native object and the builder object at
         // offset 8; every Raise method depends on this layout, so any change to the native class
         // layout must be mirrored in all of them.
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
         // The target is read twice, once for the null test and once for the call; a listener
         // cleared between the two reads would make the second read return null, so clearing must
         // not race with callbacks.
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // Display name and mail address arrive as UTF-8 and go through the converter, while
             // version, token, URL, URI and status strings use new string(sbyte*), which decodes
             // with the system code page; do not swap the two without checking the native encoding.
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnSessionLinked(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(displayName), GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5AnyObject(logoUrl) as Dictionary<string, object>);
+            ReadSinkHandleForCall(sinkHandle).OnSessionLinked(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(displayName), GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5AnyObject(logoUrl) as Dictionary<string, object>);
         }
         return;
     }
 
     internal unsafe static void RaiseBeginSessionFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnBeginSessionFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnBeginSessionFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseVersionUnmatched (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* requireVersion)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             string version = new string(requireVersion);
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnVersionUnmatched(version);
+            ReadSinkHandleForCall(sinkHandle).OnVersionUnmatched(version);
         }
         return;
     }
 
     internal unsafe static void RaiseParticipantJoined (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag* participant)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantJoined(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall(sinkHandle).OnParticipantJoined(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
 
     internal unsafe static void RaiseParticipantLeaved (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag* participant)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantLeaved(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall(sinkHandle).OnParticipantLeaved(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
 
     internal unsafe static void RaiseReceiveJoinConferenceRequest (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* token, sbyte* V5LiteURL)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             string tokenText = new string(token);
             string url = new string(V5LiteURL);
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnReceiveJoinConferenceRequest(tokenText, url);
+            ReadSinkHandleForCall(sinkHandle).OnReceiveJoinConferenceRequest(tokenText, url);
         }
         return;
     }
 
     internal unsafe static void RaiseJoinConferenceFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnJoinConferenceFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnJoinConferenceFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
@@ -115,362 +115,360 @@ internal partial class Module1
 
     internal unsafe static void RaiseJoinedConference (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceInfo_tag* conferenceInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnJoinedConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
+            ReadSinkHandleForCall(sinkHandle).OnJoinedConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseLeavedConference (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnLeavedConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnLeavedConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseRemoteSourceAdded (libv5liteWrapper.V5ConferenceEventSink* i, V5RemoteSourceChanged_tag* change)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRemoteSourceAdded(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
+            ReadSinkHandleForCall(sinkHandle).OnRemoteSourceAdded(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
         }
         return;
     }
 
     internal unsafe static void RaiseRemoteSourceRemove (libv5liteWrapper.V5ConferenceEventSink* i, V5RemoteSourceChanged_tag* change)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRemoteSourceRemove(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
+            ReadSinkHandleForCall(sinkHandle).OnRemoteSourceRemove(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuidV5RemoteSourceChanged(change));
         }
         return;
     }
 
     internal unsafe static void RaiseParticipantListUpdated (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag** participants, uint length)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // The element count is passed on unchanged alongside the built array, so listeners see
             // the native length even if the builder returns a different number of entries.
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantListUpdated(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ParticipantArray(participants, length), length);
+            ReadSinkHandleForCall(sinkHandle).OnParticipantListUpdated(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ParticipantArray(participants, length), length);
         }
         return;
     }
 
     internal unsafe static void RaiseConferenceStatusUpdated (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceStatus_tag* conferenceStatus)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceStatusUpdated(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceStatus(conferenceStatus));
+            ReadSinkHandleForCall(sinkHandle).OnConferenceStatusUpdated(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceStatus(conferenceStatus));
         }
         return;
     }
 
     internal unsafe static void RaiseAddShare (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* uri, [MarshalAs(UnmanagedType.U1)] bool isSelfShare)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             string uriText = new string(uri);
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnAddShare(uriText, isSelfShare);
+            ReadSinkHandleForCall(sinkHandle).OnAddShare(uriText, isSelfShare);
         }
         return;
     }
 
     internal unsafe static void RaiseRemoveShare (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* uri, [MarshalAs(UnmanagedType.U1)] bool isSelfShare)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             string uriText = new string(uri);
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRemoveShare(uriText, isSelfShare);
+            ReadSinkHandleForCall(sinkHandle).OnRemoveShare(uriText, isSelfShare);
         }
         return;
     }
 
     internal unsafe static void RaiseUnwatchShare (libv5liteWrapper.V5ConferenceEventSink* i)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnUnwatchShare();
+            ReadSinkHandleForCall(sinkHandle).OnUnwatchShare();
         }
         return;
     }
 
     internal unsafe static void RaiseSelectedParticipantsUpdated (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeStringList* selectedURI)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // Only the number of selected URIs reaches the listener, not the URIs themselves. Each
             // element is 24 bytes, so a 72-byte span gives 3.
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnSelectedParticipantsUpdated((int)GetSelectedCount(selectedURI));
+            ReadSinkHandleForCall(sinkHandle).OnSelectedParticipantsUpdated((int)GetSelectedCount(selectedURI));
         }
         return;
     }
 
     internal unsafe static void RaiseReconnectConference (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceInfo_tag* conferenceInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnReconnectConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
+            ReadSinkHandleForCall(sinkHandle).OnReconnectConference(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceInfo(conferenceInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseAsyncError (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnAsyncError(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnAsyncError(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseInviteMailIsSent (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo, sbyte* status, sbyte* mailAddress)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             string statusText = new string(status);
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnInviteMailIsSent(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo), statusText, libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(mailAddress));
+            ReadSinkHandleForCall(sinkHandle).OnInviteMailIsSent(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo), statusText, libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(mailAddress));
         }
         return;
     }
 
     internal unsafe static void RaiseFloatingWindow (libv5liteWrapper.V5ConferenceEventSink* i, HWND__* window)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // The window handle is passed as a raw pointer value; the listener receives no
             // ownership of the window.
             IntPtr handle = (IntPtr)(void*)window;
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnFloatingWindow(handle);
+            ReadSinkHandleForCall(sinkHandle).OnFloatingWindow(handle);
         }
         return;
     }
 
     internal unsafe static void RaiseRcvRejectParticipant (libv5liteWrapper.V5ConferenceEventSink* i, V5Participant_tag* participant)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnRcvRejectParticipant(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
+            ReadSinkHandleForCall(sinkHandle).OnRcvRejectParticipant(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5Participant(participant));
         }
         return;
     }
 
     internal unsafe static void RaisePastTimeStart (libv5liteWrapper.V5ConferenceEventSink* i)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnPastTimeStart();
+            ReadSinkHandleForCall(sinkHandle).OnPastTimeStart();
         }
         return;
     }
 
     internal unsafe static void RaisePastTimeStop (libv5liteWrapper.V5ConferenceEventSink* i)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnPastTimeStop();
+            ReadSinkHandleForCall(sinkHandle).OnPastTimeStop();
         }
         return;
     }
 
     internal unsafe static void RaiseConferenceNameChangeFailed (libv5liteWrapper.V5ConferenceEventSink* i, sbyte* nowConferenceName)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceNameChangeFailed(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(nowConferenceName));
+            ReadSinkHandleForCall(sinkHandle).OnConferenceNameChangeFailed(libv5liteWrapper.Utf8UnicodeConverter.ToUnicode(nowConferenceName));
         }
         return;
     }
 
     internal unsafe static void RaiseNowMaintenance (libv5liteWrapper.V5ConferenceEventSink* i, long maintenanceStartTime, long maintenanceEndTime)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnNowMaintenance(maintenanceStartTime, maintenanceEndTime);
+            ReadSinkHandleForCall(sinkHandle).OnNowMaintenance(maintenanceStartTime, maintenanceEndTime);
         }
         return;
     }
 
     internal unsafe static void RaiseConferenceStatisticsNotice (libv5liteWrapper.V5ConferenceEventSink* i, V5ConferenceStatisticsAllInfo_tag* confStatInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceStatisticsNotice(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceStatisticsAllInfo(confStatInfo));
+            ReadSinkHandleForCall(sinkHandle).OnConferenceStatisticsNotice(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ConferenceStatisticsAllInfo(confStatInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseConferenceEndTimeOverNotice (libv5liteWrapper.V5ConferenceEventSink* i, int minutes)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnConferenceEndTimeOverNotice(minutes);
+            ReadSinkHandleForCall(sinkHandle).OnConferenceEndTimeOverNotice(minutes);
         }
         return;
     }
 
     internal unsafe static void RaiseLibFatalError (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnLibFatalError(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnLibFatalError(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseResultRecordStatus (libv5liteWrapper.V5ConferenceEventSink* i, V5ResultRecordStatusInfo_tag* recStatus)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // The status object is built directly from the native pointer instead of through the
             // builder at offset 8.
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnResultRecordStatus(new V5ResultRecordStatusInfoCli(recStatus));
+            ReadSinkHandleForCall(sinkHandle).OnResultRecordStatus(new V5ResultRecordStatusInfoCli(recStatus));
         }
         return;
     }
 
     internal unsafe static void RaiseSharingWindowPointingApproval (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeString* uri, V5Size_tag* size)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnSharingWindowPointingApproval(new libv5liteWrapper.V5RemoteDesktopInfo(uri, size));
+            ReadSinkHandleForCall(sinkHandle).OnSharingWindowPointingApproval(new libv5liteWrapper.V5RemoteDesktopInfo(uri, size));
         }
         return;
     }
 
     internal unsafe static void RaiseEnqueteListIsFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteListIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnEnqueteListIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseEnqueteListIsSuccess (libv5liteWrapper.V5ConferenceEventSink* i, std.NativeEnqueteList* enqueteList)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // The array is sized once, but the loop bound is recomputed on every pass; the native
             // vector must not change during the loop or the index can run past the array.
-            int tmp = (int)GetEnqueteCount(enqueteList);
-            var tmp_array = new Quabero.Enquete[tmp];
-            for (uint i0 = 0; i0 < GetEnqueteCount(enqueteList); i0++)
+            int count = (int)GetEnqueteCount(enqueteList);
+            var enquetes = new Quabero.Enquete[count];
+            for (uint index = 0; index < GetEnqueteCount(enqueteList); index++)
             {
                 // Elements are 84 bytes apart, so index 2 lies 168 bytes past the data pointer.
-                var tmp_ptr = GetEnqueteAt(enqueteList, i0);
-                tmp_array[i0] = new Quabero.Enquete(tmp_ptr);
+                enquetes[index] = new Quabero.Enquete(GetEnqueteAt(enqueteList, index));
             }
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteListIsSuccess(tmp_array);
+            ReadSinkHandleForCall(sinkHandle).OnEnqueteListIsSuccess(enquetes);
         }
         return;
     }
 
     internal unsafe static void RaiseEnqueteDetailIsFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteDetailIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnEnqueteDetailIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseEnqueteDetailIsSuccess (libv5liteWrapper.V5ConferenceEventSink* i, V5Enquete_tag* enquete, std.NativeEnqueteAttributeList* attrList)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
             // The enquete and each attribute wrap native pointers that are only valid for the
             // duration of this callback, unless their constructors copy the data.
             var enqueteCS = new Quabero.Enquete(enquete);
-            int tmpCount = (int)GetAttributeCount(attrList);
-            Quabero.EnqueteAttribute[] attrArray = new Quabero.EnqueteAttribute[tmpCount];
+            int count = (int)GetAttributeCount(attrList);
+            Quabero.EnqueteAttribute[] attrArray = new Quabero.EnqueteAttribute[count];
             for (uint j = 0; (j < GetAttributeCount(attrList)); j += 1)
             {
-                V5EnqueteAttribute_tag *ptr = GetAttributeAt(attrList, j);
-                attrArray[j] = new Quabero.EnqueteAttribute(ptr);
+                attrArray[j] = new Quabero.EnqueteAttribute(GetAttributeAt(attrList, j));
             }
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteDetailIsSuccess(enqueteCS, attrArray);
+            ReadSinkHandleForCall(sinkHandle).OnEnqueteDetailIsSuccess(enqueteCS, attrArray);
         }
         return;
     }
 
     internal unsafe static void RaiseCreateEnqueteIsFailed (libv5liteWrapper.V5ConferenceEventSink* i, V5ErrorInfo_tag* errInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnCreateEnqueteIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
+            ReadSinkHandleForCall(sinkHandle).OnCreateEnqueteIsFailed(GetObjectBuilder((msclr.ObjectBuilderHandle*)((byte*)i + 8)).BuildV5ErrorInfo(errInfo));
         }
         return;
     }
 
     internal unsafe static void RaiseEnqueteAnswerAggregateEnd (libv5liteWrapper.V5ConferenceEventSink* i)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnEnqueteAnswerAggregateEnd();
+            ReadSinkHandleForCall(sinkHandle).OnEnqueteAnswerAggregateEnd();
         }
         return;
     }
 
     internal unsafe static void RaiseParticipantLimitInfo (libv5liteWrapper.V5ConferenceEventSink* i, V5AppParticipantLimit_tag* participantLimit)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnParticipantLimitInfo(new Quabero.ParticipantLimit(participantLimit));
+            ReadSinkHandleForCall(sinkHandle).OnParticipantLimitInfo(new Quabero.ParticipantLimit(participantLimit));
         }
         return;
     }
 
     internal unsafe static void RaiseCPUUsageWarningInfo (libv5liteWrapper.V5ConferenceEventSink* i, V5AppCPUWarning_tag* cpuWarning)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnCPUUsageWarningInfo(new Quabero.CPUWarning(cpuWarning));
+            ReadSinkHandleForCall(sinkHandle).OnCPUUsageWarningInfo(new Quabero.CPUWarning(cpuWarning));
         }
         return;
     }
 
     internal unsafe static void RaiseStreamAlarmInfo (libv5liteWrapper.V5ConferenceEventSink* i, V5StreamAlarmInfo_teg* streamAlarmInfo)
     {
-        libv5liteWrapper.V5ConferenceEventSink* rhs = (libv5liteWrapper.V5ConferenceEventSink*)((byte*)i + 4);
-        if (ReadSinkHandle((msclr.ConferenceSinkHandle*)rhs) != null)
+        msclr.ConferenceSinkHandle* sinkHandle = (msclr.ConferenceSinkHandle*)((byte*)i + 4);
+        if (ReadSinkHandle(sinkHandle) != null)
         {
-            ReadSinkHandleForCall((msclr.ConferenceSinkHandle*)rhs).OnStreamAlarmInfo(new Quabero.StreamAlarmInfo(streamAlarmInfo));
+            ReadSinkHandleForCall(sinkHandle).OnStreamAlarmInfo(new Quabero.StreamAlarmInfo(streamAlarmInfo));
         }
         return;
     }
@@ -710,12 +708,10 @@ internal partial class Module1
 
     internal unsafe static void DestroyRange (std.NativeValueList* i, picojson.value* _First, picojson.value* _Last)
     {
-        picojson.value* _First2 = _First;
-        picojson.value* _Last2 = _Last;
-        while (_First2 != _Last2)
+        while (_First != _Last)
         {
-            DestroyJsonValue(_First2, 0u);
-            _First2 = (picojson.value*)((byte*)_First2 + 16);
+            DestroyJsonValue(_First, 0u);
+            _First = (picojson.value*)((byte*)_First + 16);
         }
     }
 
