@@ -13,7 +13,7 @@ public class V5ResultRecordStatusInfoCli
         // The native layout holds status at offset 0 and reason at offset 4, both as 32-bit
         // integers.
         this.reason = (uint)(*(int*)((IntPtr)src + 4));
-        this.status = (milevex5cli.V5ResultRecordStatus_tag)Convert.ToInt32(*(int*)src);
+        this.status = (milevex5cli.V5ResultRecordStatus_tag)(*(int*)src);
         
     }
 }

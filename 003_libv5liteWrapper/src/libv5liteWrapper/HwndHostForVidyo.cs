@@ -16,18 +16,18 @@ namespace libv5liteWrapper
         /// </summary>
         public HwndHostForVidyo(int width, int height)
         {
-            // The flag stays false only if an assignment throws, and the finally block then
+            // The constructed stays false only if an assignment throws, and the finally block then
             // disposes the half-built host.
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 this.m_width = width;
                 this.m_height = height;
-                flag = true;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                     base.Dispose(true);
             }
         }
