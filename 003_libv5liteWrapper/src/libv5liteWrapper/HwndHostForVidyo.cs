@@ -16,7 +16,7 @@ namespace libv5liteWrapper
         /// </summary>
         public HwndHostForVidyo(int width, int height)
         {
-            // The constructed stays false only if an assignment throws, and the finally block then
+            // constructed stays false only if an assignment throws, and the finally block then
             // disposes the half-built host.
             bool constructed = false;
             try
