@@ -51,8 +51,8 @@ internal partial class Module1
     {
         // The GCHandle is Normal, so the WeakReference wrapper itself stays alive until
         // FreeWeakHandle runs; the observer it points to is still only weakly held.
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
@@ -62,8 +62,8 @@ internal partial class Module1
         // The source handle is resolved to its target and a fresh GCHandle is allocated for it, so
         // copy and source own separate handles and each must be freed on its own; copying the raw
         // int would make two owners of one handle and the second Free would fail.
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -75,8 +75,8 @@ internal partial class Module1
     {
         // Free throws InvalidOperationException on a zeroed handle, so calling this twice on the
         // same slot, or on a slot never allocated, fails rather than passing silently.
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
@@ -86,8 +86,8 @@ internal partial class Module1
         // Expects a slot filled by AllocWeakHandle or CopyWeakHandle; the cast throws
         // InvalidCastException if the handle targets anything other than a WeakReference to
         // BitArray32Observer.
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (global::System.WeakReference<libv5liteWrapper.BitArray32Observer>)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (global::System.WeakReference<libv5liteWrapper.BitArray32Observer>)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe void* DeleteBuffer(std.NativeBuffer* self, uint flags)
@@ -379,8 +379,8 @@ internal partial class Module1
     {
         // A Normal handle roots the request, so the GC cannot collect it while native code holds
         // this slot, even with no managed references left.
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
@@ -389,8 +389,8 @@ internal partial class Module1
     {
         // This works like CopyWeakHandle: the copy gets its own handle to the same request, so the
         // original and the copy are each freed separately.
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -402,8 +402,8 @@ internal partial class Module1
     {
         // The slot is zeroed after Free, so a second Free on it throws InvalidOperationException
         // instead of freeing a handle that may have been reused.
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
@@ -412,22 +412,22 @@ internal partial class Module1
     {
         // The cast fails with InvalidCastException if the slot holds a handle to some other type;
         // a slot that has been freed and zeroed cannot be resolved at all.
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.StartRecordRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.StartRecordRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.StopRecordHandle* AllocStopRecordHandle(msclr.StopRecordHandle* self, libv5liteWrapper.StopRecordRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.StopRecordHandle* CopyStopRecordHandle(msclr.StopRecordHandle* self, msclr.StopRecordHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -437,30 +437,30 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeStopRecordHandle(msclr.StopRecordHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.StopRecordRequest GetStopRecordRequest(msclr.StopRecordHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.StopRecordRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.StopRecordRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.CancelRecordHandle* AllocCancelRecordHandle(msclr.CancelRecordHandle* self, libv5liteWrapper.CancelRecordRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.CancelRecordHandle* CopyCancelRecordHandle(msclr.CancelRecordHandle* self, msclr.CancelRecordHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -470,30 +470,30 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeCancelRecordHandle(msclr.CancelRecordHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.CancelRecordRequest GetCancelRecordRequest(msclr.CancelRecordHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.CancelRecordRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.CancelRecordRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.RequestRemotePointingHandle* AllocRequestRemotePointingHandle(msclr.RequestRemotePointingHandle* self, libv5liteWrapper.RequestRemotePointingObject value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.RequestRemotePointingHandle* CopyRequestRemotePointingHandle(msclr.RequestRemotePointingHandle* self, msclr.RequestRemotePointingHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -503,30 +503,30 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeRequestRemotePointingHandle(msclr.RequestRemotePointingHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.RequestRemotePointingObject GetRequestRemotePointingObject(msclr.RequestRemotePointingHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.RequestRemotePointingObject)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.RequestRemotePointingObject)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.RemotePointingHandle* AllocRemotePointingHandle(msclr.RemotePointingHandle* self, libv5liteWrapper.RemotePointingObject value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.RemotePointingHandle* CopyRemotePointingHandle(msclr.RemotePointingHandle* self, msclr.RemotePointingHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -536,30 +536,30 @@ internal partial class Module1
     [global::System.Security.SecurityCritical]
     internal static unsafe void FreeRemotePointingHandle(msclr.RemotePointingHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.RemotePointingObject GetRemotePointingObject(msclr.RemotePointingHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.RemotePointingObject)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.RemotePointingObject)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.ReleaseRemotePointingHandle* AllocReleaseRemotePointingHandle(msclr.ReleaseRemotePointingHandle* self, libv5liteWrapper.ReleaseRemotePointingObject value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.ReleaseRemotePointingHandle* CopyReleaseRemotePointingHandle(msclr.ReleaseRemotePointingHandle* self, msclr.ReleaseRemotePointingHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -569,30 +569,30 @@ internal partial class Module1
     [global::System.Security.SecurityCritical]
     internal static unsafe void FreeReleaseRemotePointingHandle(msclr.ReleaseRemotePointingHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.ReleaseRemotePointingObject GetReleaseRemotePointingObject(msclr.ReleaseRemotePointingHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.ReleaseRemotePointingObject)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.ReleaseRemotePointingObject)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.RequestStartEnqueteHandle* AllocRequestStartEnqueteHandle(msclr.RequestStartEnqueteHandle* self, libv5liteWrapper.RequestStartEnqueteRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.RequestStartEnqueteHandle* CopyRequestStartEnqueteHandle(msclr.RequestStartEnqueteHandle* self, msclr.RequestStartEnqueteHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -602,30 +602,30 @@ internal partial class Module1
     [global::System.Security.SecurityCritical]
     internal static unsafe void FreeRequestStartEnqueteHandle(msclr.RequestStartEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.RequestStartEnqueteRequest GetRequestStartEnqueteRequest(msclr.RequestStartEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.RequestStartEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.RequestStartEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.AnswerEnqueteHandle* AllocAnswerEnqueteHandle(msclr.AnswerEnqueteHandle* self, libv5liteWrapper.AnswerEnqueteRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.AnswerEnqueteHandle* CopyAnswerEnqueteHandle(msclr.AnswerEnqueteHandle* self, msclr.AnswerEnqueteHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -635,30 +635,30 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeAnswerEnqueteHandle(msclr.AnswerEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.AnswerEnqueteRequest GetAnswerEnqueteRequest(msclr.AnswerEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.AnswerEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.AnswerEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.PauseEnqueteHandle* AllocPauseEnqueteHandle(msclr.PauseEnqueteHandle* self, libv5liteWrapper.PauseEnqueteRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.PauseEnqueteHandle* CopyPauseEnqueteHandle(msclr.PauseEnqueteHandle* self, msclr.PauseEnqueteHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -668,30 +668,30 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreePauseEnqueteHandle(msclr.PauseEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.PauseEnqueteRequest GetPauseEnqueteRequest(msclr.PauseEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.PauseEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.PauseEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.ResumeEnqueteHandle* AllocResumeEnqueteHandle(msclr.ResumeEnqueteHandle* self, libv5liteWrapper.ResumeEnqueteRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.ResumeEnqueteHandle* CopyResumeEnqueteHandle(msclr.ResumeEnqueteHandle* self, msclr.ResumeEnqueteHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -701,30 +701,30 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeResumeEnqueteHandle(msclr.ResumeEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.ResumeEnqueteRequest GetResumeEnqueteRequest(msclr.ResumeEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.ResumeEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.ResumeEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.FinishEnqueteHandle* AllocFinishEnqueteHandle(msclr.FinishEnqueteHandle* self, libv5liteWrapper.FinishEnqueteRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
     internal static unsafe msclr.FinishEnqueteHandle* CopyFinishEnqueteHandle(msclr.FinishEnqueteHandle* self, msclr.FinishEnqueteHandle* source)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)source);
-        object target = ((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)source);
+        object target = ((global::System.Runtime.InteropServices.GCHandle)handle).Target;
         global::System.IntPtr copy = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(target);
         *(int*)self = copy.ToInt32();
         return self;
@@ -734,37 +734,37 @@ internal partial class Module1
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeFinishEnqueteHandle(msclr.FinishEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        ((global::System.Runtime.InteropServices.GCHandle)p1).Free();
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        ((global::System.Runtime.InteropServices.GCHandle)handle).Free();
         *(int*)self = 0;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.FinishEnqueteRequest GetFinishEnqueteRequest(msclr.FinishEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.FinishEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.FinishEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     internal static unsafe msclr.NoticeAnswerEnqueteHandle* AllocNoticeAnswerEnqueteHandle(msclr.NoticeAnswerEnqueteHandle* self, libv5liteWrapper.NoticeAnswerEnqueteRequest value)
     {
-        global::System.IntPtr p1 = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
-        *(int*)self = p1.ToInt32();
+        global::System.IntPtr handle = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(value);
+        *(int*)self = handle.ToInt32();
         return self;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.NoticeAnswerEnqueteRequest GetNoticeAnswerEnqueteRequest(msclr.NoticeAnswerEnqueteHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.NoticeAnswerEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.NoticeAnswerEnqueteRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.NoticeAnswerCloseRequest GetNoticeAnswerCloseRequest(msclr.NoticeAnswerCloseHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.NoticeAnswerCloseRequest)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.NoticeAnswerCloseRequest)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 
     /// <summary>
@@ -773,7 +773,7 @@ internal partial class Module1
     [global::System.Security.SecuritySafeCritical]
     internal static unsafe libv5liteWrapper.CliObjectBuilder GetObjectBuilder(msclr.ObjectBuilderHandle* self)
     {
-        global::System.IntPtr p1 = new global::System.IntPtr(*(int*)self);
-        return (libv5liteWrapper.CliObjectBuilder)((global::System.Runtime.InteropServices.GCHandle)p1).Target;
+        global::System.IntPtr handle = new global::System.IntPtr(*(int*)self);
+        return (libv5liteWrapper.CliObjectBuilder)((global::System.Runtime.InteropServices.GCHandle)handle).Target;
     }
 }
